@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Collections;
+using System.Data.SqlClient;
+
+namespace dbHelper
+{
+    public class LogSystem
+    {
+        //线程日志目录
+        static Hashtable htThreadLogDir = new Hashtable();
+
+        /// <summary>
+        /// 记录线程的日志信息到文件中
+        /// </summary>
+        /// <param name="threadName"></param>
+        /// <param name="logStr"></param>
+        public static void threadToFile(string threadName, string logStr)
+        {
+            if (threadName == null) return;
+
+            DirectoryInfo todayDir;
+            //记录当前时间
+            DateTime dtTime;
+            string fileName;
+
+            //拼接日志
+            dtTime = DateTime.Now;
+            logStr = dtTime.ToString("T", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " " + dtTime.Millisecond + "-> " + logStr;
+
+            try
+            {
+                if (htThreadLogDir.Contains(threadName))
+                    todayDir = (DirectoryInfo)htThreadLogDir[threadName];
+                else
+                {
+                    todayDir = Directory.CreateDirectory(SysEnviroment.currentDirectory + @"\PrintLog" + @"\" + threadName);
+                    htThreadLogDir.Add(threadName, todayDir);
+                }
+
+                fileName = dtTime.ToString("yyyyMMdd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + ".txt";
+
+                //向日志文件末尾写入信息
+                StreamWriter streamWriter = File.AppendText(todayDir.FullName + @"\" + fileName);
+                streamWriter.WriteLine(logStr);
+                streamWriter.Flush();
+                streamWriter.Close();
+            }
+            catch
+            {
+            }
+
+        }
+
+    }
+}

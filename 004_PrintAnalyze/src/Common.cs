@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Data;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Text.RegularExpressions;
+using DevComponents.DotNetBar;
+using MySql.Data.MySqlClient;
+
+namespace PrintAnalyze
+{
+    public class Common
+    {
+        public static string currentDirectory = Directory.GetCurrentDirectory();
+
+        public static void setCurrentDirectory()
+        {
+            if (IsRegeditExit("APP31"))
+            {
+                string formpath = GetRegistData("APP31");
+                if (formpath != null && formpath.Contains("\\APP31.exe") && System.IO.File.Exists(formpath))
+                    currentDirectory = formpath.Replace("\\APP31.exe", "");
+            }
+
+        }
+
+
+        private static string GetRegistData(string name)
+        {
+            RegistryKey hkml = Registry.LocalMachine;
+            RegistryKey software = hkml.OpenSubKey("SOFTWARE");
+            RegistryKey aimdir = software.OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run");
+            string registData;
+            registData = aimdir.GetValue(name).ToString();
+            return registData;
+        }
+
+        private static bool IsRegeditExit(string name)
+        {
+            bool _exit = false;
+            RegistryKey hkml = Registry.LocalMachine;
+            RegistryKey software = hkml.OpenSubKey("SOFTWARE");
+            RegistryKey aimdir = software.OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run");
+            string[] subkeyNames;
+            subkeyNames = aimdir.GetValueNames();
+
+            foreach (string keyName in subkeyNames)
+            {
+                if (keyName == name)
+                {
+                    _exit = true;
+                    return _exit;
+                }
+            }
+            return _exit;
+        }
+
+        public static string[] splitStr(string sourceStr, string splitStr)
+        {
+            string[] results = Regex.Split(sourceStr, splitStr);
+            List<string> destList = new List<string>();
+            for (int i = 0; i < results.Length; i++)
+            {
+                if (results[i].Trim().Length > 0)
+                    destList.Add(results[i].Trim());
+            }
+            return destList.ToArray();
+        }
+
+        public static bool checkSqlStr(string testSql)
+        {
+            if (testSql.Length == 0)
+                return true;
+            /// 防止sql注入式攻击 
+            string inj_str = "and|'|\"|proc|or|exec|execute|insert|select|delete|update|alter|create|"
+                + "drop|count|*|chr|char|asc|mid|substring|master|truncate|declare|xp_cmdshell|"
+                + "restore|backup|net|user|net|localgroup|administrators";
+
+            string[] Sql_Filter_str = inj_str.Split('|');
+            try
+            {
+                for (int i = 0; i < Sql_Filter_str.Length; i++)
+                    if (testSql.IndexOf(Sql_Filter_str[i]) > -1) return false;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        private static MySqlParameter textParam(string name, string value)
+        {
+            return new MySqlParameter(name, value ?? "");
+        }
+
+        public static List<string> getDishPrintLog(string logFileName, string menu, string dishName, string printType)
+        {
+            List<string> tempLines = new List<string>();
+            List<string> resultLines = new List<string>();
+
+            if (!File.Exists(logFileName))
+            {
+                resultLines.Add("文件不存在！");
+                return resultLines;
+            }
+
+            try
+            {
+                using (StreamReader file = File.OpenText(logFileName))
+                {
+                    bool hasReady = false;
+                    bool find = false;
+
+                    string ts = file.ReadLine();
+                    string preString = "进入打印循环";
+                    string endString = "退出打印循环";
+
+                    while (ts != null)
+                    {
+                        ts = ts.Trim();
+                        if (ts.IndexOf(preString) > -1)
+                            hasReady = true;
+
+                        if (ts.Contains("menu=" + menu) && ts.Contains("changed=" + printType) && ts.Contains(dishName))
+                            find = true;
+
+                        if (hasReady)
+                            tempLines.Add(ts);
+
+                        if (ts.IndexOf(endString) > -1 || ts.Trim().Length <= 14)
+                        {
+                            if (find)
+                            {
+                                foreach (string ls in tempLines)
+                                    resultLines.Add(ls);
+                                resultLines.Add("  ");
+                            }
+                            tempLines.Clear();
+                            hasReady = false;
+                            find = false;
+                        }
+
+                        ts = file.ReadLine();
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                resultLines.Add("查询出错！");
+                resultLines.Add(ex.ToString());
+            }
+            if (resultLines.Count == 0)
+                resultLines.Add("没有打印日志！");
+
+            return resultLines;
+        }
+
+        public static DbHelper dba = new DbHelper();
+
+        public static DataTable getprinters()
+        {
+            DataTable result = new DataTable();
+            string sql = "select code,descript,print_server,sta from pos_printer order by code";
+            result = dba.Select(sql);
+            return result;
+        }
+
+
+        public static DataTable getfromposdish(string accnt)
+        {
+            DataTable result = new DataTable();
+            string sql = @"
+    select menu,rtrim(tableno) tableno,rtrim(code) code,rtrim(name1) name1,inumber,plucode,sort,printid,number,rtrim(unit) unit,price,rtrim(empno) empno,rtrim(kitchen) printer1,date0 date from pos_dish where menu=@accnt
+	union
+	select menu,rtrim(tableno) tableno,rtrim(code) code,rtrim(name1) name1,inumber,plucode,sort,printid,number,rtrim(unit) unit,price,rtrim(empno) empno,rtrim(kitchen) printer1,date0 date from pos_hdish where menu=@accnt
+	order by date";
+            result = dba.Select(sql, textParam("@accnt", accnt));
+            return result;
+        }
+
+        public static DataTable getmenus(string stime, string etime)
+        {
+            DataTable result = new DataTable();
+            string sql = @"
+	select menu from pos_menu where date0>=@stime and date0<=@etime
+	union
+	select menu from pos_hmenu where date0>=@stime and date0<=@etime
+	order by menu desc limit 30";
+            result = dba.Select(sql, textParam("@stime", stime), textParam("@etime", etime));
+            return result;
+        }
+
+        public static DataTable getmenus1(string printer1, string tableno, string name1)
+        {
+            DataTable result = new DataTable();
+            string sql = @"
+    declare 
+        @printer1			varchar(10),
+	    @tableno			varchar(20),
+	    @name1			varchar(50)
+    select @printer1=@p_printer1
+	select @tableno=@p_tableno
+	select @name1=@p_name1
+
+	set rowcount 30
+	select distinct menu from pos_dishcard  where printer1 like '%'+@printer1+'%' and tableno like '%'+@tableno+'%' and name1 like '%'+@name1+'%'
+	union
+	select distinct menu from pos_hdishcard where printer1 like '%'+@printer1+'%' and tableno like '%'+@tableno+'%' and name1 like '%'+@name1+'%'
+	order by menu desc
+	set rowcount 0
+";
+            result = dba.Select(sql, textParam("@p_printer1", printer1), textParam("@p_tableno", tableno), textParam("@p_name1", name1));
+            return result;
+        }
+
+        public static DataTable getfromposdishcard(string accnt)
+        {
+            DataTable result = new DataTable();
+            string sql = @"
+    select menu,rtrim(tableno) tableno,rtrim(code)+'#'+convert(varchar,inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_dishcard where charindex(changed,'FBGKHR123')>0  and menu=@accnt
+	union
+	select menu,rtrim(tableno) tableno,rtrim(code)+'#'+convert(varchar,inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_hdishcard where charindex(changed,'FBGKHR123')>0 and menu=@accnt
+	order by changed,date";
+            result = dba.Select(sql, textParam("@accnt", accnt));
+            return result;
+        }
+
+        public static DataTable getdishconfig(string menu, string inumber, string pc_id1)
+        {
+            DataTable result = new DataTable();
+            int inumberValue;
+            if (!int.TryParse(inumber, out inumberValue))
+                inumberValue = 0;
+            inumber = inumberValue.ToString();
+            string sql = @"declare
+		@pccode		varchar(3),--营业点编号
+		@id			integer,--pos_plu.id
+		@Fprinter		varchar(20),--普通分单打印机编号
+		@inumber		int,--
+        @menu			varchar(15),--主单号
+		@pc_id1		varchar(10),--点菜站点地址
+		@dishflags		varchar(10),--菜品的总单设置_BKH
+		@stationflags	varchar(30),--站点的厨房总单设置_BKG
+		@pccodeflags   varchar(30),--营业点的厨房总单设置_BKG
+		@kitchenflags  varchar(30)--厨房的总单设置_BKG   适用于0205及以上版本
+
+
+	select @pccode='',@Fprinter='',@pc_id1='',@inumber=0,@id=0,@dishflags='&&&&&&',@stationflags='###',@pccodeflags='###',@kitchenflags='B=#K='
+	select @menu=@p_menu
+	select @inumber=@p_inumber
+	select @pc_id1=@p_pc_id1
+
+
+	if exists(select 1 from pos_menu where menu=@menu)
+	begin
+		select @pccode = pccode from pos_menu where menu = @menu
+		select @id = id from pos_dish  where menu = @menu and inumber = @inumber
+	end
+	else if exists(select 1 from pos_hmenu where menu=@menu)
+	begin
+		select @pccode = pccode from pos_hmenu where menu = @menu
+		select @id = id from pos_hdish  where menu = @menu and inumber = @inumber
+	end
+	else
+	begin
+		select @pccode='&&&&&&'
+		select @id=-1
+	end
+	exec p_cq_pos_get_printer @pccode,@id,@Fprinter output--查询普通分单打印机
+
+	select @dishflags=flag8+flag9+flag10 from pos_plu where id=@id
+    select @stationflags=tag+'#'+flag1+'+'+set1+'+'+printname1+'#'+flag2+'+'+set2+'+'+printname2+'#'+flag+'+'+set0+'+'+printname from pos_station where pc_id=@pc_id1
+	select @pccodeflags=flag1+'+'+printname1+'#'+flag2+'+'+printname2+'#'+flag3+'+'+printname3 from pos_pccode where pccode=@pccode
+    if exists(select 1 from sysobjects where name='pos_kitchen') and exists(select a.code  from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3))
+        select @kitchenflags='B='+a.printer1+'#K='+a.printer2 from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3)
+
+	select @Fprinter,@dishflags,@stationflags,@pccodeflags,@kitchenflags";
+            result = dba.Select(sql, textParam("@p_menu", menu), new MySqlParameter("@p_inumber", inumberValue), textParam("@p_pc_id1", pc_id1));
+            return result;
+        }
+    }
+}
