@@ -21,7 +21,7 @@ namespace APP31
         PrinterVirtual printerVir;
         PrinterList list;
         string top04 = "P1509230001*普通分单*1";
-        FormType formType = FormType.FdfkNF;
+        FormType formType = FormType.FDish;
         ArrayList PrinterAttrList;
 
         public PrinterTest()
@@ -85,7 +85,7 @@ namespace APP31
         /**
          * 根据酒店编号查询出打印机类型列表
          */
-        private ArrayList GetPrinterType()
+        internal static ArrayList GetPrinterType()
         {
             ArrayList PrinterAttrList = new ArrayList();
 
@@ -140,7 +140,7 @@ namespace APP31
          */
         private void bt_conPrt_Click(object sender, EventArgs e)
         {
-            if (!Common.checkIPv4(tb_ip.Text.Trim()))
+            if (!dbHelper.Common.checkIPv4(tb_ip.Text.Trim()))
             {
                 MessageBox.Show("IP地址格式不正确！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 tb_ip.Focus();
@@ -175,11 +175,11 @@ namespace APP31
             );
 
             Dishes[] useD = null;
-            if (formType == FormType.FdfkNF) { top04 = "P1509230001*普通分单*1"; useD = d2; }
-            else if (formType == FormType.FdfkKFXX) { top04 = "P1509230001*厨房消息*1"; useD = d2; }
-            else if (formType == FormType.FdfkHBDD) { top04 = "P1509230001*合并打单*1"; useD = d1; }
-            else if (formType == FormType.FdfkQDZD) { top04 = "P1509230001*清单总单*1"; useD = d1; }
-            else if (formType == FormType.FdfkCCZD) { top04 = "P1509230001*传菜总单*1"; useD = d1; }
+            if (formType == FormType.FDish) { top04 = "P1509230001*普通分单*1"; useD = d2; }
+            else if (formType == FormType.CMsg) { top04 = "P1509230001*厨房消息*1"; useD = d2; }
+            else if (formType == FormType.HDishes) { top04 = "P1509230001*合并打单*1"; useD = d1; }
+            else if (formType == FormType.ListDish) { top04 = "P1509230001*清单总单*1"; useD = d1; }
+            else if (formType == FormType.LOutDish) { top04 = "P1509230001*传菜总单*1"; useD = d1; }
             else { top04 = "P1509230001*普通分单*1"; useD = d2; }
 
             list = new PrinterList(
@@ -506,27 +506,27 @@ namespace APP31
         {
             if ("普通分单".Equals(comboBox4.Text))
             {
-                formType = FormType.FdfkNF;
+                formType = FormType.FDish;
             }
             else if ("厨房消息".Equals(comboBox4.Text))
             {
-                formType = FormType.FdfkKFXX;
+                formType = FormType.CMsg;
             }
             else if ("合并打单".Equals(comboBox4.Text))
             {
-                formType = FormType.FdfkHBDD;
+                formType = FormType.HDishes;
             }
             else if ("清单总单".Equals(comboBox4.Text))
             {
-                formType = FormType.FdfkQDZD;
+                formType = FormType.ListDish;
             }
             else if ("传菜总单".Equals(comboBox4.Text))
             {
-                formType = FormType.FdfkCCZD;
+                formType = FormType.LOutDish;
             }
             else
             {
-                formType = FormType.FdfkNF;
+                formType = FormType.FDish;
             }
         }
 

@@ -45,6 +45,7 @@ namespace APP31
             //收集日志
             System.Threading.Thread thr = new System.Threading.Thread(collection);
             thr.Name = "日志收集";
+            thr.Start();
 
 
             try

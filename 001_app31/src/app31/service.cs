@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using System.Windows;
-using Syrebex.PMS;
 using System.Data.SqlClient;
 using System.Net.Sockets;
-using Syrebex.Logic;
 using System.Runtime.Serialization.Json;
 using DevComponents.DotNetBar;
 using Newtonsoft.Json;

@@ -21,6 +21,7 @@ namespace APP31
         private System.Windows.Forms.ToolStripMenuItem 小单格式ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 基本设置ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 打印机属性ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 厨打分析ToolStripMenuItem;
         private DevComponents.DotNetBar.Controls.DataGridViewX dgvUnPrinted;
         private DevComponents.DotNetBar.Controls.DataGridViewX dgvPrinted;
         private System.Windows.Forms.GroupBox gbPrinted;
@@ -140,6 +141,7 @@ namespace APP31
             this.基本设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.小单格式ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.打印机属性ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.厨打分析ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.打印测试ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.label4 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
@@ -614,7 +616,8 @@ namespace APP31
             this.工具TToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.基本设置ToolStripMenuItem,
             this.小单格式ToolStripMenuItem,
-            this.打印机属性ToolStripMenuItem});
+            this.打印机属性ToolStripMenuItem,
+            this.厨打分析ToolStripMenuItem});
             this.工具TToolStripMenuItem.Name = "工具TToolStripMenuItem";
             this.工具TToolStripMenuItem.Size = new System.Drawing.Size(44, 21);
             this.工具TToolStripMenuItem.Text = "设置";
@@ -643,6 +646,13 @@ namespace APP31
             this.打印机属性ToolStripMenuItem.Size = new System.Drawing.Size(145, 22);
             this.打印机属性ToolStripMenuItem.Text = "设备属性";
             this.打印机属性ToolStripMenuItem.Click += new System.EventHandler(this.打印机属性ToolStripMenuItem_Click);
+            // 
+            // 厨打分析ToolStripMenuItem
+            // 
+            this.厨打分析ToolStripMenuItem.Name = "厨打分析ToolStripMenuItem";
+            this.厨打分析ToolStripMenuItem.Size = new System.Drawing.Size(145, 22);
+            this.厨打分析ToolStripMenuItem.Text = "厨打分析";
+            this.厨打分析ToolStripMenuItem.Click += new System.EventHandler(this.厨打分析ToolStripMenuItem_Click);
             // 
             // 打印测试ToolStripMenuItem
             // 

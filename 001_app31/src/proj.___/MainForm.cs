@@ -71,11 +71,11 @@ namespace APP31
             this.toolTip1.AutoPopDelay = 10000; //设置为10秒
             toolTip.SetToolTip(tbStateInterval, "打印机的状态刷新时间，也是打印线程暂停时间");
             //厨打开机自动启动功能
-            if (SysEnviroment.isAutoStart && !Common.IsRegeditExit("APP31"))
+            if (SysEnviroment.isAutoStart && !dbHelper.Common.IsRegeditExit("APP31"))
             {
                 try
                 {
-                    Common.WTRegedit("APP31", System.IO.Directory.GetCurrentDirectory().Replace(@"\\", @"\") + "\\APP31.exe");
+                    dbHelper.Common.WTRegedit("APP31", System.IO.Directory.GetCurrentDirectory().Replace(@"\\", @"\") + "\\APP31.exe");
                     MessageBox.Show("开启【厨打程序开机自启动】功能成功！\r\n注意该程序所在的目录：\r\n" + System.IO.Directory.GetCurrentDirectory() + "\r\n不可改动！否则将无法正常启动厨打程序！", "信息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
                 catch (Exception ex)
@@ -84,11 +84,11 @@ namespace APP31
                     MessageBox.Show("加入启动项失败！\r\n" + ex.ToString(), "错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
-            if (!SysEnviroment.isAutoStart && Common.IsRegeditExit("APP31"))
+            if (!SysEnviroment.isAutoStart && dbHelper.Common.IsRegeditExit("APP31"))
             {
                 try
                 {
-                    Common.DeleteRegist("APP31");
+                    dbHelper.Common.DeleteRegist("APP31");
                     MessageBox.Show("关闭【厨打程序开机自启动】功能成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 catch (Exception ex)
@@ -829,7 +829,7 @@ namespace APP31
                     {
                         Work work = new Work(pvs, i);
                         Thread thread = new Thread(new ThreadStart(work.print));
-                        thread.Name = "打印机" + pvs[i].code;
+                        thread.Name = "printerThread" + pvs[i].code;
                         LogSystem.threadToFile(Thread.CurrentThread.Name, "=============启动打印线程" + thread.Name + "=============");
                         if (!printerThreadList.Contains(thread))
                         {

@@ -264,7 +264,7 @@ namespace DataEng
                             itemString = itemString + this.PaddingString(this.dishes[i].dishName, dishLen, PrinterList.Align.Left, ' ', SysEnviroment.isCutOverLen);
                         }
                         //菜品数量(num)
-                        else if (SysEnviroment.kitchenDetailForm[j].ToLower().IndexOf("number") > -1 && formType != FormType.GIVEUP)
+                        else if (SysEnviroment.kitchenDetailForm[j].ToLower().IndexOf("number") > -1 && formType != FormType.CMsg)
                         {
                             itemString = itemString + this.PaddingString(this.dishes[i].num, numLen, PrinterList.Align.Right, ' ', SysEnviroment.isCutOverLen);
                         }
@@ -274,7 +274,7 @@ namespace DataEng
                             itemString = itemString + this.PaddingString(this.dishes[i].unit, unitLen, PrinterList.Align.Right, ' ', SysEnviroment.isCutOverLen);
                         }
                         //菜品价格(price)
-                        else if (SysEnviroment.kitchenDetailForm[j].ToLower().IndexOf("price") > -1 && printerVir.set1 && formType != FormType.GIVEUP)
+                        else if (SysEnviroment.kitchenDetailForm[j].ToLower().IndexOf("price") > -1 && printerVir.set1 && formType != FormType.CMsg)
                         {
                             itemString = itemString + this.PaddingString(this.dishes[i].price, priceLen, PrinterList.Align.Right, ' ', SysEnviroment.isCutOverLen);
                         }
@@ -292,49 +292,49 @@ namespace DataEng
 
                     //菜品备注(notes)
                     if (this.dishes[i].notes != "" && printerVir.set2) printLine("notes", this.dishes[i].notes);
-                    if (this.formType == FormType.ORDER_OUT && SysEnviroment.loutPrintLows > 0)
+                    if (this.formType == FormType.LOutDish && SysEnviroment.loutPrintLows > 0)
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.loutPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if ((this.formType == FormType.LINE && SysEnviroment.fdPrintLows > 0))
+                    if ((this.formType == FormType.ListDish && SysEnviroment.fdPrintLows > 0))
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.fdPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if (this.formType == FormType.ORDER_CNM && SysEnviroment.cmsgdPrintLows > 0)
+                    if (this.formType == FormType.KDish && SysEnviroment.cmsgdPrintLows > 0)
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.cmsgdPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if ((this.formType == FormType.KITCHEN && SysEnviroment.kdPrintLows > 0))
+                    if ((this.formType == FormType.KfoDish && SysEnviroment.kdPrintLows > 0))
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.kdPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if ((this.formType == FormType.KITCHEN_SECOND && SysEnviroment.kfPrintLows > 0))
+                    if ((this.formType == FormType.KfiDish && SysEnviroment.kfPrintLows > 0))
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.kfPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if ((this.formType == FormType.KITCHEN_ALL && SysEnviroment.hzPrintLows > 0))
+                    if ((this.formType == FormType.KhzDish && SysEnviroment.hzPrintLows > 0))
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.hzPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if ((this.formType == FormType.SUM_MONEY && SysEnviroment.hdPrintLows > 0))
+                    if ((this.formType == FormType.HDishes && SysEnviroment.hdPrintLows > 0))
                     {
                         //打印指定行数的空行
                         for (int y = 0; y < SysEnviroment.hdPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if (this.formType != FormType.GIVEUP)
+                    if (this.formType != FormType.CMsg)
                     {
                         sum_p += double.Parse(this.dishes[i].num) * double.Parse(this.dishes[i].price);
                         sum_n += double.Parse(this.dishes[i].num);
@@ -347,7 +347,7 @@ namespace DataEng
             SendCMD(printerVir.printer.printerCMD["Letter"].ToString() + " 0");
             SendMSG(spNorder);
             SendCMD(printerVir.printer.printerCMD["NewLine"].ToString());
-            if ((this.formType == FormType.ORDER || this.formType == FormType.GIVEUP) && printerVir.set0)
+            if ((this.formType == FormType.FDish || this.formType == FormType.CMsg) && printerVir.set0)
                 printLine("tail03", dishStrFmt("数量：" + sum_n + " 份", (Len) / 2) + dishStrFmt("总价：" + sum_p + " 元", (Len) / 2).Trim());
         }
 
@@ -356,7 +356,7 @@ namespace DataEng
             if (this.tail01 != "") printLine("tail01", this.tail01);
             if (this.tail02 != "") printLine("tail02", this.tail02);
             if (this.tail03 != "") printLine("tail03", this.tail03);
-            if (formType == FormType.ORDER && printerVir.set4)
+            if (formType == FormType.FDish && printerVir.set4)
             {
                 printLine("barcodePrint", dishes[0].printid); //发送第一个菜品的id
             }

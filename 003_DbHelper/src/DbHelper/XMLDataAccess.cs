@@ -22,7 +22,9 @@ namespace dbHelper
             try
             {
                 //装载路径，把默认地址写死，写成相对路径
-                xmlDoc.Load(SysEnviroment.currentDirectory + @"\" + xmlFileName);
+                //按文件名读取(XmlDocument.Load(string)把路径当作URI，Mono下会改写反斜杠)
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(SysEnviroment.currentDirectory + @"\" + xmlFileName))
+                    xmlDoc.Load(fs);
             }
             catch (Exception e)
             {

@@ -269,7 +269,7 @@ namespace APP31
                     case "khzIntegerInput":
                         if ((cb as DevComponents.Editors.IntegerInput).Value == dbHelper.SysEnviroment.hzPrintLows) break;
                         dbHelper.SysEnviroment.hzPrintLows = (cb as DevComponents.Editors.IntegerInput).Value;
-                        dbHelper.SysEnviroment.optionSetting.hdPrintLows = Convert.ToString(dbHelper.SysEnviroment.hzPrintLows);
+                        dbHelper.SysEnviroment.optionSetting.hzPrintLows = Convert.ToString(dbHelper.SysEnviroment.hzPrintLows);
                         break;
                     case "hdIntegerInput":
                         if ((cb as DevComponents.Editors.IntegerInput).Value == dbHelper.SysEnviroment.hdPrintLows) break;

@@ -79,7 +79,7 @@ namespace APP31
                     int count = 0;
                     while (isok != 0 && count++ < SysEnviroment.maxErrCount)
                     {
-                        isok = newby.forPrintCheckStatus(stateByte, ref stateStr);
+                        isok = newby.forPrintCheckStatus(stateByte, out stateStr);
                         printer.stateBytes = stateByte;
                         printerVir1.printerState = printerVir1.labelState = stateStr;
                         LogSystem.threadToFile(Thread.CurrentThread.Name, "状态位：[1]=" + stateByte[0] + "；[2]=" + stateByte[1] + "；[3]=" + stateByte[2] + "；[4]=" + stateByte[3]);
@@ -260,16 +260,16 @@ namespace APP31
                         dbHelper.FormType ft;
                         switch (changed)
                         {
-                            case "F": ft = FormType.fichadecocina; break;
-                            case "H": ft = FormType.consumoherramientas; break;
-                            case "C": ft = FormType.AP; break;
-                            case "1": ft = FormType.caja; break;
-                            case "2": ft = FormType.cocina; break;
-                            case "3": ft = FormType.PR; break;
-                            case "4": ft = FormType.DA; break;
-                            case "5": ft = FormType.AV; break;
-                            case "9": ft = FormType.SystemForm; break;
-                            default: ft = FormType.cocina; break;
+                            case "F": ft = FormType.FDish; break;
+                            case "H": ft = FormType.HDishes; break;
+                            case "C": ft = FormType.CMsg; break;
+                            case "1": ft = FormType.LOutDish; break;
+                            case "2": ft = FormType.ListDish; break;
+                            case "3": ft = FormType.KDish; break;
+                            case "4": ft = FormType.KfoDish; break;
+                            case "5": ft = FormType.KfiDish; break;
+                            case "9": ft = FormType.KhzDish; break;
+                            default: ft = FormType.ListDish; break;
                         }
                         DataTable detailed = null;
                         //进入分解任务
@@ -1081,8 +1081,8 @@ namespace APP31
                     }
                     catch (Exception ecc)
                     {
-                        if (plist.formType == dbHelper.FormType.fichadecocina ||
-                            plist.formType == dbHelper.FormType.AP)
+                        if (plist.formType == dbHelper.FormType.FDish ||
+                            plist.formType == dbHelper.FormType.CMsg)
                         {
                             if (!_errorPrintList.Any(printerList => printerList.accnt == plist.accnt && printerList.dishes[0].printid == plist.dishes[0].printid))
                             {
