@@ -189,7 +189,7 @@ namespace DevComponents.DotNetBar
                 {
                     CheckBoxItem cbi = item as CheckBoxItem;
                     if (cbi == null) continue;
-                    CheckBox cb = new CheckBox { Text = cbi.Text, Checked = cbi.Checked, AutoSize = true };
+                    CheckBox cb = new CheckBox { Name = cbi.Name, Text = cbi.Text, Checked = cbi.Checked, AutoSize = true };
                     cb.CheckedChanged += delegate
                     {
                         cbi.Checked = cb.Checked;
@@ -256,5 +256,7 @@ namespace DevComponents.Editors
         public int MinValue { get { return (int)Minimum; } set { Minimum = value; } }
         public int MaxValue { get { return (int)Maximum; } set { Maximum = value; } }
         public new int Value { get { return (int)base.Value; } set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); } }
+        // DotNetBar's input takes a transparent background; the up-down box keeps its own
+        public override Color BackColor { get { return base.BackColor; } set { if (value.A == 255) base.BackColor = value; } }
     }
 }

@@ -1,6 +1,0 @@
-using Xunit;
-public class SmokeTests
-{
-    [Fact]
-    public void StrToBool() { Assert.True(dbHelper.Common.strToBool("T")); }
-}

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace APP31.Tests
+{
+    /// <summary>
+    /// A kitchen PC for one test: a working folder with conf.json, the POS back-end stand-in with the
+    /// sample data (printers moved to this test's loopback addresses, station = this PC), and printer stand-ins.
+    /// </summary>
+    public class World : IDisposable
+    {
+        private static int count;
+        public readonly string Root;
+        public readonly string Work;
+        public readonly JObject Data;
+        public readonly int Port;
+        public PosBackend.Backend Backend;
+        public readonly Dictionary<string, EscPosPrinter.Printer> Printers = new Dictionary<string, EscPosPrinter.Printer>();
+
+        public static string TestDir
+        {
+            get { return Path.GetDirectoryName(typeof(World).Assembly.Location); }
+        }
+
+        public World(Action<JObject> edit = null)
+        {
+            int n = ++count;
+            Port = 18080 + n;
+            Root = Path.Combine(Path.GetTempPath(), "app31-" + Process.GetCurrentProcess().Id + "-" + n);
+            Work = Path.Combine(Root, "w");
+            Directory.CreateDirectory(Work);
+            Directory.CreateDirectory(Path.Combine(Root, "reg/LocalMachine/software/microsoft/windows/currentversion/run"));
+            JObject conf = JObject.Parse(File.ReadAllText(Path.Combine(TestDir, "../../../../../001_app31/conf.json")));
+            conf["dbserver"] = "127.0.0.1:" + Port;
+            WriteFile("conf.json", conf.ToString());
+            Data = JObject.Parse(File.ReadAllText(Path.Combine(TestDir, "../../../../../stubs/PosBackend/sample-data.json")));
+            int ip = 20 + n * 5;
+            foreach (JObject p in Data["printers"])
+            {
+                p["ipAddr"] = "127.0.0." + ip++;
+            }
+            Data["printServers"][0]["station"] = "local";
+            if (edit != null) edit(Data);
+            File.WriteAllText(Path.Combine(Root, "data.json"), Data.ToString());
+            Backend = new PosBackend.Backend(Path.Combine(Root, "data.json"), "http://127.0.0.1:" + Port + "/");
+        }
+
+        /// <summary>The printer stand-in for printer code, in the given state.</summary>
+        public EscPosPrinter.Printer Printer(string code, string state = "online")
+        {
+            JObject p = (JObject)Backend.Data["printers"].First(x => (string)x["code"] == code);
+            JObject type = (JObject)Backend.Data["printerTypes"].First(x => (string)x["code"] == (string)p["printerType"]);
+            EscPosPrinter.Printer printer = new EscPosPrinter.Printer((string)p["ipAddr"], int.Parse((string)type["printport"]), Path.Combine(Root, code + ".txt"), state);
+            Printers[code] = printer;
+            return printer;
+        }
+
+        public string Printed(string code)
+        {
+            string f = Path.Combine(Root, code + ".txt");
+            return File.Exists(f) ? File.ReadAllText(f) : "";
+        }
+
+        public JObject Card(string id)
+        {
+            return (JObject)Backend.Data["dishcards"].First(x => (string)x["id"] == id);
+        }
+
+        /// <summary>Makes this test process start as Program.Main does, in the working folder.</summary>
+        public void InitInProcess()
+        {
+            Directory.SetCurrentDirectory(Work);
+            dbHelper.SysEnviroment.currentDirectory = Work;
+            dbHelper.Config.printerCMDConfig();
+            dbHelper.Config.styleConfig();
+            dbHelper.Config.sysoptionConfig();
+            dbHelper.SysEnviroment.getHtFormatList();
+            dbHelper.SysEnviroment.getSysoptionConfig();
+            dbHelper.SysEnviroment.DbConfigInitCheck();
+        }
+
+        /// <summary>A file of the program's working folder (its backslash names land beside the folder).</summary>
+        public string FileName(string name)
+        {
+            return Work + "\\" + name.Replace('/', '\\');
+        }
+
+        public void WriteFile(string name, string text)
+        {
+            File.WriteAllText(FileName(name), text);
+        }
+
+        public string ReadFile(string name)
+        {
+            return File.Exists(FileName(name)) ? File.ReadAllText(FileName(name)) : "";
+        }
+
+        /// <summary>Runs APP31 (Program.Main) in a child process, playing the steps; returns what it printed.</summary>
+        public List<string> Run(params string[] steps)
+        {
+            int code;
+            return Run(out code, null, steps);
+        }
+
+        public List<string> Run(out int exitCode, Action<Process> whileRunning, params string[] steps)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(World).Assembly.Location + "\" " + string.Join(" ", steps.Select(s => "\"" + s + "\"")));
+            psi.WorkingDirectory = Work;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardInput = true;
+            psi.StandardOutputEncoding = Encoding.UTF8;
+            psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Root, "reg");
+            List<string> lines = new List<string>();
+            using (Process p = Process.Start(psi))
+            {
+                p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+                p.BeginOutputReadLine();
+                if (whileRunning != null) whileRunning(p);
+                if (!p.WaitForExit(120000)) p.Kill();
+                p.WaitForExit();
+                exitCode = p.ExitCode;
+            }
+            return lines;
+        }
+
+        public void Dispose()
+        {
+            foreach (EscPosPrinter.Printer p in Printers.Values) p.Stop();
+            Backend.Stop();
+        }
+    }
+}
