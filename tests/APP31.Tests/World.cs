@@ -110,7 +110,7 @@ namespace APP31.Tests
             return Run(out code, null, steps);
         }
 
-        public List<string> Run(out int exitCode, Action<Process> whileRunning, params string[] steps)
+        public List<string> Run(out int exitCode, Action<Process, List<string>> whileRunning, params string[] steps)
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(World).Assembly.Location + "\" " + string.Join(" ", steps.Select(s => "\"" + s + "\"")));
             psi.WorkingDirectory = Work;
@@ -124,12 +124,22 @@ namespace APP31.Tests
             {
                 p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
                 p.BeginOutputReadLine();
-                if (whileRunning != null) whileRunning(p);
+                if (whileRunning != null) whileRunning(p, lines);
                 if (!p.WaitForExit(120000)) p.Kill();
                 p.WaitForExit();
                 exitCode = p.ExitCode;
             }
             return lines;
+        }
+
+        /// <summary>Waits until the child has printed "ready" (the driver's stdin step) n times.</summary>
+        public static void WaitReady(Process p, List<string> lines, int n)
+        {
+            for (int i = 0; i < 1200; i++)
+            {
+                lock (lines) if (lines.Count(l => l == "ready") >= n || p.HasExited) return;
+                System.Threading.Thread.Sleep(100);
+            }
         }
 
         public void Dispose()

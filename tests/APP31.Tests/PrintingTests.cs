@@ -1,0 +1,113 @@
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace APP31.Tests
+{
+    /// <summary>运行: printers built from the back-end, tickets printed, states and lists shown and posted.</summary>
+    public class PrintingTests
+    {
+        private const string Run = "click:MainForm.运行GToolStripMenuItem";
+
+        private static void WaitFor(System.Func<bool> done)
+        {
+            for (int i = 0; i < 600 && !done(); i++) Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void J2_RunBuildsThePrintersOfThisStation()
+        {
+            using (World w = new World())
+            {
+                var lines = w.Run("form:MainForm", Run, "waittext:MainForm.gbStatus=共计", "text:MainForm.gbStatus", "labels:MainForm.gbStatus", "exit");
+                Assert.Contains("text MainForm.gbStatus|共计 2 台 ", lines);
+                Assert.Contains("label [001]热菜", lines);
+                Assert.Contains("label [002]凉菜", lines);
+                Assert.DoesNotContain("label [201]二楼", lines);
+            }
+        }
+
+        [Fact]
+        public void J2_StationWithoutOrWithTwoPrintServersIsRefused()
+        {
+            using (World w = new World(d => d["printServers"][0]["station"] = "7.77"))
+            {
+                var lines = w.Run("form:MainForm", Run, "msg:OK", "exit");
+                Assert.Contains(lines, l => l.StartsWith("msg 提示|此电脑[") && l.EndsWith("]不是有效的厨房打印服务器站点，请检查厨打控制点定义！"));
+            }
+            using (World w = new World(d => d["printServers"][1]["station"] = "local"))
+            {
+                var lines = w.Run("form:MainForm", Run, "msg:OK", "exit");
+                Assert.Contains(lines, l => l.EndsWith("]设置的打印服务器有重复,请检查POS厨打定义！"));
+            }
+        }
+
+        [Fact]
+        public void J3_BillsPrintedOnTheirPrintersAndReportedPrinted()
+        {
+            using (World w = new World())
+            {
+                w.Printer("001");
+                w.Printer("002");
+                w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/002.txt=夫妻肺片", "waitfile:" + w.Root + "/001.txt=加急", "sleep:3000", "exit");
+                string hot = w.Printed("001"), cold = w.Printed("002");
+                Assert.Contains("A01 大厅\nP261210001\n点菜员：W01  人数：4\n--------------------------------\n宫保鸡丁           1 份    38\n微辣\n", hot);
+                Assert.Contains("鱼香肉丝           2 份    32", hot);
+                Assert.Contains("B02 包厢", cold);
+                Assert.Contains("拍黄瓜              1 份\n夫妻肺片           1 份\n", cold);
+                Assert.DoesNotContain("拍黄瓜", hot);
+                foreach (string id in new[] { "1", "2", "3", "4", "5" })
+                    Assert.Equal("T", (string)w.Card(id)["isPrint"]);
+            }
+        }
+
+        [Fact]
+        public void J3_OfflinePrinterBillsGoToTheBackupPrinter()
+        {
+            using (World w = new World())
+            {
+                w.Printer("002");
+                w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/002.txt=鱼香肉丝", "sleep:2000", "exit");
+                string cold = w.Printed("002");
+                Assert.Contains("备打\n", cold);
+                Assert.Contains("宫保鸡丁", cold);
+                Assert.Equal("T", (string)w.Card("1")["isPrint"]);
+            }
+        }
+
+        [Fact]
+        public void J4_StatesShownAndPosted()
+        {
+            using (World w = new World())
+            {
+                w.Printer("001", "paperout");
+                w.Printer("002");
+                var lines = w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/002.txt=加急", "sleep:3000", "labels:MainForm.gbStatus", "exit");
+                Assert.Contains("label 缺纸", lines);
+                Assert.Contains("label 联机", lines);
+                Assert.Equal("3", (string)w.Backend.Data["printers"][0]["sta"]);
+                Assert.Equal("0", (string)w.Backend.Data["printers"][1]["sta"]);
+            }
+        }
+
+        [Fact]
+        public void J5_UnprintedAndPrintedListsAndBackendOffline()
+        {
+            using (World w = new World())
+            {
+                w.Backend.Data["dishcards"][1]["isPrint"] = "T";
+                int code;
+                var lines = w.Run(out code, (p, l) => { World.WaitReady(p, l, 1); w.Backend.Stop(); p.StandardInput.WriteLine(); },
+                    "form:MainForm", Run, "waittext:MainForm.dbNetStatus=Online", "sleep:7000", "rows:MainForm.dgvUnPrinted", "rows:MainForm.dgvPrinted",
+                    "stdin", "waittext:MainForm.dbNetStatus=Offline", "rows:MainForm.dgvUnPrinted", "exit");
+                Assert.Contains("rows MainForm.dgvUnPrinted|4", lines);
+                Assert.Contains(lines, l => l.StartsWith("row P261210001|A01|001|1001|宫保鸡丁|微辣|普通分单|"));
+                Assert.Contains(lines, l => l.StartsWith("row P261210001|A01|001|1001|宫保鸡丁|加急|厨房消息|"));
+                Assert.Contains("rows MainForm.dgvPrinted|1", lines);
+                Assert.Contains(lines, l => l.StartsWith("row P261210001|A01|001|1002|鱼香肉丝|"));
+                Assert.Contains("rows MainForm.dgvUnPrinted|0", lines);
+            }
+        }
+    }
+}
