@@ -123,7 +123,7 @@ namespace APP31.Tests
                     break;
                 case "msg":
                     Form box = Forms().First(f => f.GetType() == msgBoxType);
-                    Out("msg " + box.Text + "|" + msgBoxType.GetField("msgbox_text", All).GetValue(box));
+                    Out("msg " + box.Text + "|" + ((string)msgBoxType.GetField("msgbox_text", All).GetValue(box)).Replace("\r\n", "/"));
                     box.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), arg);
                     break;
                 case "click":

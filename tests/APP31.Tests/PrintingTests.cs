@@ -109,5 +109,63 @@ namespace APP31.Tests
                 Assert.Contains("rows MainForm.dgvUnPrinted|0", lines);
             }
         }
+    
+        [Fact]
+        public void J6_PauseStopsPrintingAndResumeRestartsIt()
+        {
+            using (World w = new World())
+            {
+                w.Printer("001");
+                w.Printer("002");
+                string printedWhilePaused = null;
+                int code;
+                var lines = w.Run(out code, (p, l) =>
+                {
+                    World.WaitReady(p, l, 1);
+                    JObject card = (JObject)w.Card("4").DeepClone();
+                    card["id"] = "7"; card["accnt"] = "P261210003"; card["descript"] = "口水鸡"; card["isPrint"] = "F"; card["times"] = "0"; card["pNumber1"] = "1";
+                    lock (w.Backend.Data) ((JArray)w.Backend.Data["dishcards"]).Add(card);
+                    p.StandardInput.WriteLine();
+                    World.WaitReady(p, l, 2);
+                    printedWhilePaused = w.Printed("002");
+                    p.StandardInput.WriteLine();
+                }, "form:MainForm", Run, "waitfile:" + w.Root + "/002.txt=夫妻肺片", "sleep:1000", "click:MainForm.buttonX1", "text:MainForm.buttonX1",
+                   "stdin", "sleep:8000", "stdin", "click:MainForm.buttonX1", "text:MainForm.buttonX1", "waitfile:" + w.Root + "/002.txt=口水鸡", "exit");
+                Assert.Contains("text MainForm.buttonX1|恢复打印", lines);
+                Assert.Contains("text MainForm.buttonX1|暂停打印", lines);
+                Assert.DoesNotContain("口水鸡", printedWhilePaused);
+                Assert.Contains("口水鸡", w.Printed("002"));
+            }
+        }
+
+        [Fact]
+        public void J7_IntervalsClampedPostedAndApplied()
+        {
+            using (World w = new World())
+            {
+                var lines = w.Run("form:MainForm", Run, "waittext:MainForm.dbNetStatus=Online",
+                    "set:MainForm.tbUnPrintInterval=99", "key:MainForm.tbUnPrintInterval=Enter", "msg:OK", "text:MainForm.tbUnPrintInterval",
+                    "set:MainForm.tbStateInterval=30", "leave:MainForm.tbStateInterval", "sleep:500", "text:MainForm.tbStateInterval", "exit");
+                Assert.Contains("msg |未打印刷新时间间隔最大60秒！最小5秒！", lines);
+                Assert.Contains("text MainForm.tbUnPrintInterval|60", lines);
+                Assert.Contains("text MainForm.tbStateInterval|30", lines);
+                Assert.Equal("60", (string)w.Backend.Data["printServers"][0]["printFreshen"]);
+                Assert.Equal("30", (string)w.Backend.Data["printServers"][0]["staFreshen"]);
+            }
+        }
+
+        [Fact]
+        public void J8_PrinterStatisticsOnHoverAndDoubleClick()
+        {
+            using (World w = new World())
+            {
+                w.Printer("001");
+                w.Printer("002");
+                var lines = w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/001.txt=加急", "sleep:2000",
+                    "hover:MainForm.gbStatus=[001]", "dblclick:MainForm.gbStatus=[001]", "msg:OK", "exit");
+                Assert.Contains(lines, l => l.StartsWith("tip ") && l.Contains("编号：001/") && l.Contains("正常：3 张/") && l.Contains("异常率：0.00%"));
+                Assert.Contains(lines, l => l.StartsWith("msg [001]热菜 统计（参考）：|") && l.Contains("正常：3 张"));
+            }
+        }
     }
 }

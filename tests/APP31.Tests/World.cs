@@ -129,6 +129,7 @@ namespace APP31.Tests
                 p.WaitForExit();
                 exitCode = p.ExitCode;
             }
+            File.AppendAllLines(Path.Combine(Root, "driver.txt"), lines);
             return lines;
         }
 
