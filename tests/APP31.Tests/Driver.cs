@@ -180,7 +180,9 @@ namespace APP31.Tests
                     break;
                 case "cellset":
                     string[] rcv = value.Split(',');
-                    ((DataGridView)Member(path)).Rows[int.Parse(rcv[0])].Cells[int.Parse(rcv[1])].Value = rcv[2];
+                    DataGridViewCell cell = ((DataGridView)Member(path)).Rows[int.Parse(rcv[0])].Cells[int.Parse(rcv[1])];
+                    cell.DataGridView.CurrentCell = cell;
+                    cell.Value = rcv[2];
                     break;
                 case "close":
                     FindForm(arg).Close();
