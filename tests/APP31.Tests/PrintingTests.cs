@@ -77,6 +77,25 @@ namespace APP31.Tests
         }
 
         [Fact]
+        public void J3_TicketFailingInSyncIsMarkedForReprintAndReprintedOnTheBackup()
+        {
+            using (World w = new World(d => ((JArray)d["dishcards"]).RemoveAt(1)))
+            {
+                EscPosPrinter.Printer hot = w.Printer("001");
+                w.Printer("002");
+                int code;
+                w.Run(out code, (p, l) =>
+                {
+                    WaitFor(() => w.Printed("001").Contains("宫保鸡丁"));
+                    hot.State = "paperout";
+                }, "form:MainForm", Run, "waitfile:" + w.Root + "/002.txt=补打", "sleep:2000", "exit");
+                Assert.Contains("A01 大厅\n补打\n备打\nP261210001\n点菜员：W01  人数：4\n--------------------------------\n宫保鸡丁", w.Printed("002"));
+                Assert.Equal("T", (string)w.Card("1")["isPrint"]);
+                Assert.Equal("2", (string)w.Card("1")["type"]);
+            }
+        }
+
+        [Fact]
         public void J4_StatesShownAndPosted()
         {
             using (World w = new World())
