@@ -1,6 +1,8 @@
 #!/usr/bin/env bash
 # Starts APP31 with what it needs from stubs/: the POS back-end stand-in (127.0.0.1:80), one ESC/POS
-# printer stand-in per printer of the data file, and Xvfb when there is no display.
+# printer stand-in per printer of the data file (serial printers through a socat pty COMn in the working
+# folder), Beiyang's driver and the serial ports' modem lines (libBYNetPortAPI.so, libSerialPty.so,
+# built with the program), and Xvfb when there is no display.
 #   bash start.sh [data file]      (default stubs/PosBackend/sample-data.json)
 # Everything the program writes lands in run/ (its working folder is run/APP31).
 set -e
@@ -27,10 +29,13 @@ for p in d["printers"]:
     if p["ipAddr"] in seen:
         continue
     seen.add(p["ipAddr"])
-    print(p["code"], p["ipAddr"], ports[p["printerType"]], p.get("state", "online"))
+    print(p["code"], p["ipAddr"], ports[p["printerType"]], p.get("state", "online"), p["printMode"], p["comm"])
 PY
-while read -r code ip port state; do
+while read -r code ip port state mode comm; do
   mono "$top/stubs/EscPosPrinter/bin/Debug/net48/EscPosPrinter.exe" "$ip" "$port" "$run/printers/$code.txt" "$state" & pids+=($!)
+  if [ "$mode" = 2 ]; then
+    socat pty,link="$run/APP31/COM${comm#COM}",raw,echo=0 tcp:"$ip:$port",retry=20,interval=0.5 & pids+=($!)
+  fi
 done < "$run/printers.txt"
 if [ -z "$DISPLAY" ]; then
   Xvfb :77 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids+=($!)
@@ -38,4 +43,4 @@ if [ -z "$DISPLAY" ]; then
 fi
 sleep 2
 cd "$run/APP31"
-mono "$top/bin/Debug/net48/APP31.exe"
+LD_PRELOAD=$top/bin/Debug/net48/libSerialPty.so mono "$top/bin/Debug/net48/APP31.exe"

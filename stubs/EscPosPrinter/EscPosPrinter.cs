@@ -3,7 +3,7 @@
 // DLE EOT n with one status byte, ESC v and GS a with four, GS ( H with the process ID, keeps the
 // Beiyang anti-loss flag after InitActive, and appends what it prints (text without the control
 // codes, "[cut]" at each cut) to its output file. Its state is set when it starts.
-//   usage: mono EscPosPrinter.exe <ip> <port> <output file> [online|paperout|nearend|coveropen|forbidden]
+//   usage: mono EscPosPrinter.exe <ip> <port> <output file> [online|paperout|nearend|coveropen|forbidden][+activated]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +27,9 @@ namespace EscPosPrinter
         public Printer(string ip, int port, string outFile, string state)
         {
             this.outFile = outFile;
-            State = state ?? "online";
+            state = state ?? "online";
+            Activated = state.EndsWith("+activated");
+            State = state.Replace("+activated", "");
             Listen(ip, port);
             if (port != 4000) Listen(ip, 4000);
         }

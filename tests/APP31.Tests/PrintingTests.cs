@@ -21,9 +21,9 @@ namespace APP31.Tests
             using (World w = new World())
             {
                 var lines = w.Run("form:MainForm", Run, "waittext:MainForm.gbStatus=共计", "text:MainForm.gbStatus", "labels:MainForm.gbStatus", "exit");
-                Assert.Contains("text MainForm.gbStatus|共计 2 台 ", lines);
-                Assert.Contains("label [001]热菜", lines);
-                Assert.Contains("label [002]凉菜", lines);
+                Assert.Contains("text MainForm.gbStatus|共计 5 台 ", lines);
+                foreach (string printer in new[] { "[001]热菜", "[002]凉菜", "[003]面点", "[004]海鲜", "[005]饮品" })
+                    Assert.Contains("label " + printer, lines);
                 Assert.DoesNotContain("label [201]二楼", lines);
             }
         }
@@ -120,7 +120,7 @@ namespace APP31.Tests
                 var lines = w.Run(out code, (p, l) => { World.WaitReady(p, l, 1); w.Backend.Stop(); p.StandardInput.WriteLine(); },
                     "form:MainForm", Run, "waittext:MainForm.dbNetStatus=Online", "sleep:7000", "rows:MainForm.dgvUnPrinted", "rows:MainForm.dgvPrinted",
                     "stdin", "waittext:MainForm.dbNetStatus=Offline", "rows:MainForm.dgvUnPrinted", "exit");
-                Assert.Contains("rows MainForm.dgvUnPrinted|4", lines);
+                Assert.Contains("rows MainForm.dgvUnPrinted|7", lines);
                 Assert.Contains(lines, l => l.StartsWith("row P261210001|A01|001|1001|宫保鸡丁|微辣|普通分单|"));
                 Assert.Contains(lines, l => l.StartsWith("row P261210001|A01|001|1001|宫保鸡丁|加急|厨房消息|"));
                 Assert.Contains("rows MainForm.dgvPrinted|1", lines);

@@ -42,7 +42,7 @@ namespace APP31.Tests
             conf["dbserver"] = "127.0.0.1:" + Port;
             WriteFile("conf.json", conf.ToString());
             Data = JObject.Parse(File.ReadAllText(Path.Combine(TestDir, "../../../../../stubs/PosBackend/sample-data.json")));
-            int ip = 20 + n * 5;
+            int ip = 20 + n * 10;
             foreach (JObject p in Data["printers"])
             {
                 p["ipAddr"] = "127.0.0." + ip++;
@@ -62,6 +62,19 @@ namespace APP31.Tests
             Printers[code] = printer;
             return printer;
         }
+
+        /// <summary>A serial printer: its stand-in joined by socat to the pty COMn in the working folder.</summary>
+        public EscPosPrinter.Printer Serial(string code)
+        {
+            EscPosPrinter.Printer printer = Printer(code);
+            JObject p = (JObject)Backend.Data["printers"].First(x => (string)x["code"] == code);
+            JObject type = (JObject)Backend.Data["printerTypes"].First(x => (string)x["code"] == (string)p["printerType"]);
+            socat = Process.Start("socat", "pty,link=" + Path.Combine(Work, "COM" + p["comm"]) + ",raw,echo=0 tcp:" + p["ipAddr"] + ":" + type["printport"]);
+            for (int i = 0; i < 50 && !File.Exists(Path.Combine(Work, "COM" + p["comm"])); i++) System.Threading.Thread.Sleep(100);
+            return printer;
+        }
+
+        private Process socat;
 
         public string Printed(string code)
         {
@@ -119,6 +132,7 @@ namespace APP31.Tests
             psi.RedirectStandardInput = true;
             psi.StandardOutputEncoding = Encoding.UTF8;
             psi.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Root, "reg");
+            psi.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(TestDir, "libSerialPty.so");
             List<string> lines = new List<string>();
             using (Process p = Process.Start(psi))
             {
@@ -145,6 +159,7 @@ namespace APP31.Tests
 
         public void Dispose()
         {
+            if (socat != null && !socat.HasExited) socat.Kill();
             foreach (EscPosPrinter.Printer p in Printers.Values) p.Stop();
             Backend.Stop();
         }

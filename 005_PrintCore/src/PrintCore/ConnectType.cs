@@ -240,10 +240,11 @@ namespace PrintCore
         public CommConnectType(string portName)
         {
             serialPort.PortName = portName;
-            serialPort.BaudRate = 9600; serialPort.DataBits = 8; serialPort.DiscardNull = false;
+            // DiscardNull=false、ParityReplace=63、ReceivedBytesThreshold=1 是默认值，不再设置(Mono 未实现这三个属性)
+            serialPort.BaudRate = 9600; serialPort.DataBits = 8;
             serialPort.DtrEnable = true; serialPort.Handshake = Handshake.None; serialPort.Parity = Parity.None;
-            serialPort.ParityReplace = 63; serialPort.ReadBufferSize = 4096; serialPort.ReadTimeout = readTimeout;
-            serialPort.ReceivedBytesThreshold = 1; serialPort.RtsEnable = false; serialPort.StopBits = StopBits.One;
+            serialPort.ReadBufferSize = 4096; serialPort.ReadTimeout = readTimeout;
+            serialPort.RtsEnable = false; serialPort.StopBits = StopBits.One;
             serialPort.WriteBufferSize = 2048; serialPort.WriteTimeout = writeTimeout;
         }
         public CommConnectType(string portName, int readTimeout, int writeTimeout)
