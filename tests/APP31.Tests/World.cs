@@ -30,6 +30,11 @@ namespace APP31.Tests
             get { return Path.GetDirectoryName(typeof(World).Assembly.Location); }
         }
 
+        public static string Repo
+        {
+            get { return Path.GetFullPath(Path.Combine(TestDir, "../../../../..")); }
+        }
+
         public World(Action<JObject> edit = null)
         {
             int n = ++count;
@@ -38,11 +43,11 @@ namespace APP31.Tests
             Work = Path.Combine(Root, "w");
             Directory.CreateDirectory(Work);
             Directory.CreateDirectory(Path.Combine(Root, "reg/LocalMachine/software/microsoft/windows/currentversion/run"));
-            JObject conf = JObject.Parse(File.ReadAllText(Path.Combine(TestDir, "../../../../../001_app31/conf.json")));
+            JObject conf = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "001_app31/conf.json")));
             conf["dbserver"] = "127.0.0.1:" + Port;
             WriteFile("conf.json", conf.ToString());
-            Data = JObject.Parse(File.ReadAllText(Path.Combine(TestDir, "../../../../../stubs/PosBackend/sample-data.json")));
-            int ip = 20 + n * 10;
+            Data = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "stubs/PosBackend/sample-data.json")));
+            int ip = 20 + (n % 20) * 10;
             foreach (JObject p in Data["printers"])
             {
                 p["ipAddr"] = "127.0.0." + ip++;
