@@ -41,15 +41,21 @@ namespace APP31.Tests
             return Application.OpenForms.Cast<Form>().ToArray();
         }
 
-        private static Form FindForm(string name)
+        // forms seen open: a hidden form leaves Application.OpenForms under Mono
+        private static readonly Dictionary<string, Form> seen = new Dictionary<string, Form>();
+
+        private static Form FindForm(string name, bool visible = true)
         {
-            return Forms().FirstOrDefault(f => f.Name == name && f.Visible && f.GetType() != msgBoxType);
+            Form form = Forms().FirstOrDefault(f => f.Name == name && (f.Visible || !visible) && f.GetType() != msgBoxType);
+            if (form != null) seen[name] = form;
+            else if (!visible && seen.ContainsKey(name) && !seen[name].IsDisposed) form = seen[name];
+            return form;
         }
 
         private static object Member(string path)
         {
             string[] p = path.Split('.');
-            object o = FindForm(p[0]);
+            object o = FindForm(p[0], false);
             for (int i = 1; i < p.Length && o != null; i++)
             {
                 FieldInfo f = null;
@@ -88,7 +94,7 @@ namespace APP31.Tests
                     string file = arg.Split('=')[0];
                     return File.Exists(file) && File.ReadAllText(file).Contains(arg.Substring(arg.IndexOf('=') + 1));
                 case "exit": case "stdin": return true;
-                default: return FindForm(arg.Split('.')[0]) != null;
+                default: return FindForm(arg.Split('.')[0], false) != null;
             }
         }
 
@@ -183,6 +189,9 @@ namespace APP31.Tests
                     DataGridViewCell cell = ((DataGridView)Member(path)).Rows[int.Parse(rcv[0])].Cells[int.Parse(rcv[1])];
                     cell.DataGridView.CurrentCell = cell;
                     cell.Value = rcv[2];
+                    break;
+                case "visible":
+                    Out("visible " + arg + "|" + FindForm(arg, false).Visible);
                     break;
                 case "close":
                     FindForm(arg).Close();

@@ -59,6 +59,8 @@ namespace APP31.Tests
                 Assert.DoesNotContain("拍黄瓜", hot);
                 foreach (string id in new[] { "1", "2", "3", "4", "5" })
                     Assert.Equal("T", (string)w.Card(id)["isPrint"]);
+                // each print thread keeps its log where the log collection looks for it
+                Assert.Contains("进入打印循环", w.ReadFile("PrintLog/printerThread001/" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt"));
             }
         }
 

@@ -20,7 +20,7 @@ namespace APP31.Tests
                     Assert.Contains("\"dishes\": \"1100\"", w.ReadFile("Style/" + f + ".json"));
                 Assert.Contains("\"dishPrintTimes\": \"2\"", w.ReadFile("setting.json"));
                 // the log collection thread ran
-                Assert.True(File.Exists(w.FileName("PrintLog/日志收集/" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt")));
+                Assert.Contains("开始收集打印异常信息", w.ReadFile("PrintLog/日志收集/" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt"));
             }
         }
 
@@ -71,6 +71,18 @@ namespace APP31.Tests
                 lines = w.Run("msg:OK", "form:MainForm", "exit");
                 Assert.Contains("msg 提示|关闭【厨打程序开机自启动】功能成功！", lines);
                 Assert.DoesNotContain("APP31", File.ReadAllText(values));
+            }
+        }
+    
+        [Fact]
+        public void J15_TrayIconClickHidesAndShowsTheWindow()
+        {
+            using (World w = new World())
+            {
+                var lines = w.Run("form:MainForm", "click:MainForm.notifyIcon1", "sleep:300", "visible:MainForm",
+                    "click:MainForm.notifyIcon1", "form:MainForm", "exit");
+                Assert.Contains("visible MainForm|False", lines);
+                Assert.Equal(2, lines.FindAll(l => l.StartsWith("form MainForm|")).Count);
             }
         }
     }
