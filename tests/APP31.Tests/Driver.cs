@@ -180,10 +180,6 @@ namespace APP31.Tests
                 case "dblclick":
                     Raise(Child((Control)Member(path), value), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
                     break;
-                case "cell":
-                    string[] rc = value.Split(',');
-                    Raise(Member(path), "OnCellDoubleClick", new DataGridViewCellEventArgs(int.Parse(rc[1]), int.Parse(rc[0])));
-                    break;
                 case "cellset":
                     string[] rcv = value.Split(',');
                     DataGridViewCell cell = ((DataGridView)Member(path)).Rows[int.Parse(rcv[0])].Cells[int.Parse(rcv[1])];
