@@ -73,7 +73,6 @@ namespace DevComponents.DotNetBar
 
     public class LabelX : Label
     {
-        public override string Text { get { return base.Text; } set { base.Text = Markup.Plain(value); } }
     }
 
     public class PanelEx : Panel

@@ -183,9 +183,13 @@ namespace APP31.Tests
                 w.Printer("001");
                 w.Printer("002");
                 var lines = w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/001.txt=加急", "sleep:2000",
-                    "hover:MainForm.gbStatus=[001]", "dblclick:MainForm.gbStatus=[001]", "msg:OK", "exit");
+                    "hover:MainForm.gbStatus=[001]", "dblclick:MainForm.gbStatus=[001]", "msg:OK",
+                    "close:MainForm", "msg:Yes", "click:Login.btnOK", "sleep:5000");
                 Assert.Contains(lines, l => l.StartsWith("tip ") && l.Contains("编号：001/") && l.Contains("正常：3 张/") && l.Contains("异常率：0.00%"));
                 Assert.Contains(lines, l => l.StartsWith("msg [001]热菜 统计（参考）：|") && l.Contains("正常：3 张"));
+                // saved when the program exits
+                string ip = ((string)w.Data["printers"][0]["ipAddr"]).Replace('.', '-');
+                Assert.Contains("SuccessTask=\"3\"", w.ReadFile("Log/Collection/001[" + ip + "].xml"));
             }
         }
     }
