@@ -123,7 +123,7 @@ namespace PrintAnalyze
                         if (ts.IndexOf(preString) > -1)
                             hasReady = true;
 
-                        if (ts.Contains("menu=" + menu) && ts.Contains("changed=" + printType) && ts.Contains(dishName))
+                        if (ts.Contains("accnt=" + menu) && ts.Contains("changed=" + printType) && ts.Contains(dishName))
                             find = true;
 
                         if (hasReady)
@@ -197,20 +197,10 @@ namespace PrintAnalyze
         {
             DataTable result = new DataTable();
             string sql = @"
-    declare 
-        @printer1			varchar(10),
-	    @tableno			varchar(20),
-	    @name1			varchar(50)
-    select @printer1=@p_printer1
-	select @tableno=@p_tableno
-	select @name1=@p_name1
-
-	set rowcount 30
-	select distinct menu from pos_dishcard  where printer1 like '%'+@printer1+'%' and tableno like '%'+@tableno+'%' and name1 like '%'+@name1+'%'
+	select distinct menu from pos_dishcard  where printer1 like concat('%',@p_printer1,'%') and tableno like concat('%',@p_tableno,'%') and name1 like concat('%',@p_name1,'%')
 	union
-	select distinct menu from pos_hdishcard where printer1 like '%'+@printer1+'%' and tableno like '%'+@tableno+'%' and name1 like '%'+@name1+'%'
-	order by menu desc
-	set rowcount 0
+	select distinct menu from pos_hdishcard where printer1 like concat('%',@p_printer1,'%') and tableno like concat('%',@p_tableno,'%') and name1 like concat('%',@p_name1,'%')
+	order by menu desc limit 30
 ";
             result = dba.Select(sql, textParam("@p_printer1", printer1), textParam("@p_tableno", tableno), textParam("@p_name1", name1));
             return result;
@@ -220,9 +210,9 @@ namespace PrintAnalyze
         {
             DataTable result = new DataTable();
             string sql = @"
-    select menu,rtrim(tableno) tableno,rtrim(code)+'#'+convert(varchar,inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_dishcard where charindex(changed,'FBGKHR123')>0  and menu=@accnt
+    select menu,rtrim(tableno) tableno,concat(rtrim(code),'#',inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_dishcard where locate(changed,'FBGKHR123')>0  and menu=@accnt
 	union
-	select menu,rtrim(tableno) tableno,rtrim(code)+'#'+convert(varchar,inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_hdishcard where charindex(changed,'FBGKHR123')>0 and menu=@accnt
+	select menu,rtrim(tableno) tableno,concat(rtrim(code),'#',inumber) code,rtrim(name1) name1,number,rtrim(unit) unit,price,changed1,changed,times,pc_id,rtrim(empno) empno,rtrim(printer1) printer1,date,pdate from pos_hdishcard where locate(changed,'FBGKHR123')>0 and menu=@accnt
 	order by changed,date";
             result = dba.Select(sql, textParam("@accnt", accnt));
             return result;
@@ -235,49 +225,34 @@ namespace PrintAnalyze
             if (!int.TryParse(inumber, out inumberValue))
                 inumberValue = 0;
             inumber = inumberValue.ToString();
-            string sql = @"declare
-		@pccode		varchar(3),--营业点编号
-		@id			integer,--pos_plu.id
-		@Fprinter		varchar(20),--普通分单打印机编号
-		@inumber		int,--
-        @menu			varchar(15),--主单号
-		@pc_id1		varchar(10),--点菜站点地址
-		@dishflags		varchar(10),--菜品的总单设置_BKH
-		@stationflags	varchar(30),--站点的厨房总单设置_BKG
-		@pccodeflags   varchar(30),--营业点的厨房总单设置_BKG
-		@kitchenflags  varchar(30)--厨房的总单设置_BKG   适用于0205及以上版本
+            string sql = @"begin not atomic
+	set @pccode='',@Fprinter='',@pc_id1='',@inumber=0,@id=0,@dishflags='&&&&&&',@stationflags='###',@pccodeflags='###',@kitchenflags='B=#K=';
+	set @menu=@p_menu;
+	set @inumber=@p_inumber;
+	set @pc_id1=@p_pc_id1;
 
 
-	select @pccode='',@Fprinter='',@pc_id1='',@inumber=0,@id=0,@dishflags='&&&&&&',@stationflags='###',@pccodeflags='###',@kitchenflags='B=#K='
-	select @menu=@p_menu
-	select @inumber=@p_inumber
-	select @pc_id1=@p_pc_id1
-
-
-	if exists(select 1 from pos_menu where menu=@menu)
-	begin
-		select @pccode = pccode from pos_menu where menu = @menu
-		select @id = id from pos_dish  where menu = @menu and inumber = @inumber
-	end
-	else if exists(select 1 from pos_hmenu where menu=@menu)
-	begin
-		select @pccode = pccode from pos_hmenu where menu = @menu
-		select @id = id from pos_hdish  where menu = @menu and inumber = @inumber
-	end
+	if exists(select 1 from pos_menu where menu=@menu) then
+		select pccode into @pccode from pos_menu where menu = @menu;
+		select id into @id from pos_dish  where menu = @menu and inumber = @inumber;
+	elseif exists(select 1 from pos_hmenu where menu=@menu) then
+		select pccode into @pccode from pos_hmenu where menu = @menu;
+		select id into @id from pos_hdish  where menu = @menu and inumber = @inumber;
 	else
-	begin
-		select @pccode='&&&&&&'
-		select @id=-1
-	end
-	exec p_cq_pos_get_printer @pccode,@id,@Fprinter output--查询普通分单打印机
+		set @pccode='&&&&&&';
+		set @id=-1;
+	end if;
+	call p_cq_pos_get_printer(@pccode,@id,@Fprinter);-- 查询普通分单打印机
 
-	select @dishflags=flag8+flag9+flag10 from pos_plu where id=@id
-    select @stationflags=tag+'#'+flag1+'+'+set1+'+'+printname1+'#'+flag2+'+'+set2+'+'+printname2+'#'+flag+'+'+set0+'+'+printname from pos_station where pc_id=@pc_id1
-	select @pccodeflags=flag1+'+'+printname1+'#'+flag2+'+'+printname2+'#'+flag3+'+'+printname3 from pos_pccode where pccode=@pccode
-    if exists(select 1 from sysobjects where name='pos_kitchen') and exists(select a.code  from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3))
-        select @kitchenflags='B='+a.printer1+'#K='+a.printer2 from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3)
+	select concat(flag8,flag9,flag10) into @dishflags from pos_plu where id=@id;
+    select concat(tag,'#',flag1,'+',set1,'+',printname1,'#',flag2,'+',set2,'+',printname2,'#',flag,'+',set0,'+',printname) into @stationflags from pos_station where pc_id=@pc_id1;
+	select concat(flag1,'+',printname1,'#',flag2,'+',printname2,'#',flag3,'+',printname3) into @pccodeflags from pos_pccode where pccode=@pccode;
+    if exists(select 1 from information_schema.tables where table_name='pos_kitchen') and exists(select a.code  from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3)) then
+        select concat('B=',a.printer1,'#K=',a.printer2) into @kitchenflags from pos_kitchen a,pos_printer b where  a.code=b.kitchen and b.code=substring(@Fprinter,1,3);
+    end if;
 
-	select @Fprinter,@dishflags,@stationflags,@pccodeflags,@kitchenflags";
+	select @Fprinter,@dishflags,@stationflags,@pccodeflags,@kitchenflags;
+end";
             result = dba.Select(sql, textParam("@p_menu", menu), new MySqlParameter("@p_inumber", inumberValue), textParam("@p_pc_id1", pc_id1));
             return result;
         }

@@ -38,6 +38,7 @@ namespace PrintAnalyze
 
             this.connStr = this.connStr + "MinimumPoolSize = 10;";
             this.connStr = this.connStr + "maximumpoolsize = 50;";
+            this.connStr = this.connStr + "Allow User Variables=True;";
             try
             {
                 dbConnectionTimeout = int.Parse(dc.con_timeout) * 1000;

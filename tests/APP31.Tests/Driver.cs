@@ -180,6 +180,9 @@ namespace APP31.Tests
                 case "dblclick":
                     Raise(Child((Control)Member(path), value), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
                     break;
+                case "celldblclick":
+                    Raise(Member(path), "OnCellDoubleClick", new DataGridViewCellEventArgs(0, int.Parse(value)));
+                    break;
                 case "cellset":
                     string[] rcv = value.Split(',');
                     DataGridViewCell cell = ((DataGridView)Member(path)).Rows[int.Parse(rcv[0])].Cells[int.Parse(rcv[1])];
@@ -187,7 +190,7 @@ namespace APP31.Tests
                     cell.Value = rcv[2];
                     break;
                 case "visible":
-                    Out("visible " + arg + "|" + FindForm(arg, false).Visible);
+                    Out("visible " + arg + "|" + ((Control)Member(arg)).Visible);
                     break;
                 case "close":
                     FindForm(arg).Close();
@@ -197,6 +200,7 @@ namespace APP31.Tests
                     Console.In.ReadLine();
                     break;
                 case "exit":
+                    if (Forms().Any(f => f.GetType() == msgBoxType)) Out("msg open");
                     Out("exit");
                     Environment.Exit(0);
                     break;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -20,8 +21,12 @@ namespace APP31.Tests
         {
             using (World w = new World())
             {
-                var lines = w.Run("form:MainForm", Run, "waittext:MainForm.gbStatus=共计", "text:MainForm.gbStatus", "labels:MainForm.gbStatus", "exit");
+                var lines = w.Run("form:MainForm", Run, "waittext:MainForm.gbStatus=共计", "text:MainForm.gbStatus", "labels:MainForm.gbStatus",
+                    "text:MainForm.label6", "text:MainForm.label7", "exit");
                 Assert.Contains("text MainForm.gbStatus|共计 5 台 ", lines);
+                // SERVER： and DB： show conf.json's back-end server and database
+                Assert.Contains("text MainForm.label6|127.0.0.1:" + w.Port, lines);
+                Assert.Contains("text MainForm.label7|pos", lines);
                 foreach (string printer in new[] { "[001]热菜", "[002]凉菜", "[003]面点", "[004]海鲜", "[005]饮品" })
                     Assert.Contains("label " + printer, lines);
                 Assert.DoesNotContain("label [201]二楼", lines);
@@ -60,7 +65,29 @@ namespace APP31.Tests
                 foreach (string id in new[] { "1", "2", "3", "4", "5" })
                     Assert.Equal("T", (string)w.Card(id)["isPrint"]);
                 // each print thread keeps its log where the log collection looks for it
-                Assert.Contains("进入打印循环", w.ReadFile("PrintLog/printerThread001/" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt"));
+                Assert.Contains("进入打印循环", w.Log("PrintLog", "printerThread001"));
+            }
+        }
+
+        [Fact]
+        public void J17_PrintLogsCollectedAtStartAndPrunedToTheNewestFiles()
+        {
+            using (World w = new World())
+            {
+                w.Printer("001");
+                w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/001.txt=加急",
+                    "waitfile:" + Path.Combine(w.Work, "PrintLog", "printerThread001", System.DateTime.Now.ToString("yyyyMMdd") + ".txt") + "=退出打印循环", "exit");
+                string dir = Path.Combine(w.Work, "PrintLog_Print", "printerThread001"), today = System.DateTime.Now.ToString("yyyyMMdd");
+                w.Run("form:MainForm", "waitfile:" + Path.Combine(dir, today + ".txt") + "=退出打印循环", "exit");
+                string collected = w.Log("PrintLog_Print", "printerThread001");
+                Assert.Contains("检测到打印任务", collected);
+                Assert.Contains("小单实例化：accnt=P261210001 changed=F dish=宫保鸡丁", collected);
+                Assert.True(Directory.Exists(Path.Combine(w.Work, "PrintLog_PrintException", "printerThread001")));
+                foreach (string day in new[] { "20261101", "20261102", "20261103" })
+                    File.WriteAllText(Path.Combine(dir, day + ".txt"), "");
+                dbHelper.SysEnviroment.currentDirectory = w.Work;
+                dbHelper.LogManage.manageLogFiles(dbHelper.SysEnviroment.logPrintDir, 2);
+                Assert.Equal(new[] { "20261103.txt", today + ".txt" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f).ToArray());
             }
         }
 

@@ -20,7 +20,7 @@ namespace APP31.Tests
                     Assert.Contains("\"dishes\": \"1100\"", w.ReadFile("Style/" + f + ".json"));
                 Assert.Contains("\"dishPrintTimes\": \"2\"", w.ReadFile("setting.json"));
                 // the log collection thread ran
-                Assert.Contains("开始收集打印异常信息", w.ReadFile("PrintLog/日志收集/" + System.DateTime.Now.ToString("yyyyMMdd") + ".txt"));
+                Assert.Contains("开始收集打印异常信息", w.Log("PrintLog", "日志收集"));
             }
         }
 
@@ -75,14 +75,19 @@ namespace APP31.Tests
         }
     
         [Fact]
-        public void J15_TrayIconClickHidesAndShowsTheWindow()
+        public void J15_TrayIconClickHidesAndShowsTheWindowWithItsBoard()
         {
             using (World w = new World())
             {
-                var lines = w.Run("form:MainForm", "click:MainForm.notifyIcon1", "sleep:300", "visible:MainForm",
-                    "click:MainForm.notifyIcon1", "form:MainForm", "exit");
+                w.WriteFile("temp", "Y");
+                var lines = w.Run("form:MainForm", "waittext:MainForm.gbStatus=共计", "click:MainForm.notifyIcon1", "sleep:300", "visible:MainForm",
+                    "click:MainForm.notifyIcon1", "form:MainForm", "sleep:1000", "visible:MainForm.panel1", "labels:MainForm.gbStatus", "exit");
                 Assert.Contains("visible MainForm|False", lines);
                 Assert.Equal(2, lines.FindAll(l => l.StartsWith("form MainForm|")).Count);
+                // Mono creates the window again when ShowInTaskbar changes: the board stays, 运行 is not called again
+                Assert.Contains("visible MainForm.panel1|True", lines);
+                Assert.Contains("label [001]热菜", lines);
+                Assert.DoesNotContain("msg open", lines);
             }
         }
     }

@@ -111,6 +111,13 @@ namespace APP31.Tests
             return Work + "\\" + name.Replace('/', '\\');
         }
 
+        /// <summary>Today's log of a thread in a log folder (PrintLog, PrintLog_Print, ...), or "".</summary>
+        public string Log(string dir, string thread)
+        {
+            string f = Path.Combine(Work, dir, thread, DateTime.Now.ToString("yyyyMMdd") + ".txt");
+            return File.Exists(f) ? File.ReadAllText(f) : "";
+        }
+
         public void WriteFile(string name, string text)
         {
             File.WriteAllText(FileName(name), text);

@@ -36,6 +36,8 @@ namespace APP31
         /// </summary>
         private void MainForm_Load(object sender, EventArgs e)
         {
+            //Mono在ShowInTaskbar改变、重建窗口时会再次触发Load：只在启动时执行一次
+            this.Load -= new EventHandler(this.MainForm_Load);
             //最小化TaskBar区
             notifyIcon1.Visible = true;
             notifyIcon1.Text = Default.cnNameAndVer;
@@ -855,8 +857,8 @@ namespace APP31
         {
             if (this.Visible)
             {
-                this.Hide();
                 this.ShowInTaskbar = false;
+                this.Hide();
                 return;
             }
             this.Visible = true;
@@ -867,8 +869,8 @@ namespace APP31
         {
             if (this.WindowState == FormWindowState.Minimized)
             {
-                this.Hide();
                 this.ShowInTaskbar = false;
+                this.Hide();
             }
         }
 

@@ -379,7 +379,7 @@ namespace dbHelper
                         string strNextLine = sr.ReadLine();
 
                         string beginFlag = "进入打印循环";
-                        string isScheduleFlag = "数据库里有打印任务！";
+                        string isScheduleFlag = "检测到打印任务";
                         string endFlag = "退出打印循环";
 
                         while (strNextLine != null)
@@ -455,7 +455,7 @@ namespace dbHelper
                         string strNextLine = sr.ReadLine();
 
                         string beginFlag = "进入打印循环";
-                        string isScheduleFlag = "数据库里有打印任务！";
+                        string isScheduleFlag = "检测到打印任务";
                         string exceptionFlag = "Exception";
                         string endFlag = "退出打印循环";
 
@@ -684,7 +684,7 @@ namespace dbHelper
                         if (strNextLine.IndexOf(beginFlag) > -1)
                             complete = true;
 
-                        if (strNextLine.Contains("menu="+menu) && strNextLine.Contains("changed="+printType) && strNextLine.Contains("dish="+dishName))
+                        if (strNextLine.Contains("accnt="+menu) && strNextLine.Contains("changed="+printType) && strNextLine.Contains("dish="+dishName))
                             isSchedule = true;
 
                         if (complete)

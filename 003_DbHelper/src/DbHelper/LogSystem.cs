@@ -34,14 +34,14 @@ namespace dbHelper
                     todayDir = (DirectoryInfo)htThreadLogDir[threadName];
                 else
                 {
-                    todayDir = Directory.CreateDirectory(SysEnviroment.currentDirectory + @"\PrintLog" + @"\" + threadName);
+                    todayDir = Directory.CreateDirectory(Path.Combine(SysEnviroment.currentDirectory + SysEnviroment.logDir, threadName));
                     htThreadLogDir.Add(threadName, todayDir);
                 }
 
                 fileName = dtTime.ToString("yyyyMMdd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + ".txt";
 
                 //向日志文件末尾写入信息
-                StreamWriter streamWriter = File.AppendText(todayDir.FullName + @"\" + fileName);
+                StreamWriter streamWriter = File.AppendText(Path.Combine(todayDir.FullName, fileName));
                 streamWriter.WriteLine(logStr);
                 streamWriter.Flush();
                 streamWriter.Close();

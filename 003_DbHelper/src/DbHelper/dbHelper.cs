@@ -25,6 +25,8 @@ namespace dbHelper
         {
             string dbconfig = File.ReadAllText(Directory.GetCurrentDirectory() + "\\conf.json");
             SysEnviroment.dbconf = (DbConf)JsonConvert.DeserializeObject(dbconfig, typeof(DbConf));
+            SysEnviroment.serverIP = SysEnviroment.dbconf.dbserver;
+            SysEnviroment.serverDbName = SysEnviroment.dbconf.db;
             if (SysEnviroment.dbconf.dbserver.IndexOf("http://") != 0)
             {
                 SysEnviroment.dbconf.dbserver = "http://" + SysEnviroment.dbconf.dbserver;

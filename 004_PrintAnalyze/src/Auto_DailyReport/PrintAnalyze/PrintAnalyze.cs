@@ -228,23 +228,23 @@ namespace PrintAnalyze
                         string theLogFileSrc = "";
                         if (radioButton2.Checked)
                         {
-                            theLogFileSrc = @"\Log_Print";
+                            theLogFileSrc = dbHelper.SysEnviroment.logPrintDir;
                         }
                         else if (radioButton3.Checked)
                         {
-                            theLogFileSrc = @"\Log_PrintException";
+                            theLogFileSrc = dbHelper.SysEnviroment.logPrintExceptionDir;
                         }
                         else
                         {
-                            theLogFileSrc = @"\Log";
+                            theLogFileSrc = dbHelper.SysEnviroment.logDir;
                         }
                         foreach (string dishPrinter in dishPrinters)
                         {
                             string logFile = Common.currentDirectory
                             + theLogFileSrc
-                            + @"\printerThread"
+                            + Path.DirectorySeparatorChar + "printerThread"
                             + dishPrinter
-                            + @"\" + theDayOfRealPrint.ToString("yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo)
+                            + Path.DirectorySeparatorChar + theDayOfRealPrint.ToString("yyyyMMdd", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                             + ".txt";
                             List<string> logs = Common.getDishPrintLog(logFile, strTableNo, dishName, dishType);
                             sw.WriteLine(@"------------------------------打印机编号[" + dishPrinter

@@ -80,9 +80,9 @@ namespace dbHelper
         public static int dbConnectionTimeout = 3000;
         public static int maxErrCount = 3;
 
-        public static string logDir = "\\PrintLog";
-        public static string logPrintDir = "\\PrintLog_Print";
-        public static string logPrintExceptionDir = "\\PrintLog_PrintException";
+        public static string logDir = Path.DirectorySeparatorChar + "PrintLog";
+        public static string logPrintDir = Path.DirectorySeparatorChar + "PrintLog_Print";
+        public static string logPrintExceptionDir = Path.DirectorySeparatorChar + "PrintLog_PrintException";
         public static int logCollectSaveDays = 100;
         public static DbHelper dba = null;
 
