@@ -78,10 +78,16 @@ namespace APP31.Tests
                 w.Run("form:MainForm", Run, "waitfile:" + w.Root + "/001.txt=加急",
                     "waitfile:" + Path.Combine(w.Work, "PrintLog", "printerThread001", System.DateTime.Now.ToString("yyyyMMdd") + ".txt") + "=退出打印循环", "exit");
                 string dir = Path.Combine(w.Work, "PrintLog_Print", "printerThread001"), today = System.DateTime.Now.ToString("yyyyMMdd");
-                w.Run("form:MainForm", "waitfile:" + Path.Combine(dir, today + ".txt") + "=退出打印循环", "exit");
+                // a bill waiting again, printed after today's logs were first collected
+                w.Card("1")["isPrint"] = "F";
+                w.Card("1")["descript"] = "回锅肉";
+                w.Run("form:MainForm", "waitfile:" + Path.Combine(dir, today + ".txt") + "=退出打印循环", Run, "waitfile:" + w.Root + "/001.txt=回锅肉", "sleep:3000", "exit");
                 string collected = w.Log("PrintLog_Print", "printerThread001");
                 Assert.Contains("检测到打印任务", collected);
                 Assert.Contains("小单实例化：accnt=P261210001 changed=F dish=宫保鸡丁", collected);
+                // the next start of the same day collects today's logs again
+                w.Run("form:MainForm", "waitfile:" + Path.Combine(dir, today + ".txt") + "=dish=回锅肉", "exit");
+                Assert.Contains("小单实例化：accnt=P261210001 changed=F dish=回锅肉", w.Log("PrintLog_Print", "printerThread001"));
                 Assert.True(Directory.Exists(Path.Combine(w.Work, "PrintLog_PrintException", "printerThread001")));
                 foreach (string day in new[] { "20261101", "20261102", "20261103" })
                     File.WriteAllText(Path.Combine(dir, day + ".txt"), "");

@@ -560,10 +560,10 @@ namespace dbHelper
 
                         try
                         {
-                            if (File.Exists(destDir1) && DateTime.Now.Year == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Year && DateTime.Now.Month == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Month && DateTime.Now.Day == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Day)
+                            if (File.Exists(destDir1) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
                                 File.Delete(destDir1);
 
-                            if (File.Exists(destDir3) && DateTime.Now.Year == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Year && DateTime.Now.Month == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Month && DateTime.Now.Day == DateTime.Parse(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, "")).Day)
+                            if (File.Exists(destDir3) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
                                 File.Delete(destDir3);
                         }
                         catch
