@@ -33,7 +33,7 @@ namespace APP31
 
         private string styleFile()
         {
-            return Directory.GetCurrentDirectory() + @"\Style\" + billFiles[cbBill.SelectedIndex] + ".json";
+            return dbHelper.SysEnviroment.currentDirectory + @"\Style\" + billFiles[cbBill.SelectedIndex] + ".json";
         }
 
         private void cbBill_SelectedIndexChanged(object sender, EventArgs e)

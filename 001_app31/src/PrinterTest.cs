@@ -78,6 +78,7 @@ namespace APP31
 
         private void PrinterTest_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (printerVir != null) printerVir.printer.printerDisconnect();
             LogSystem.threadToFile(Thread.CurrentThread.Name, "退出[" + this.Text + "]窗口");
             LogSystem.threadToFile(Thread.CurrentThread.Name, " ");
         }
@@ -144,6 +145,12 @@ namespace APP31
             {
                 MessageBox.Show("IP地址格式不正确！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 tb_ip.Focus();
+                return;
+            }
+            if (comboBox1.Text.IndexOf('@') < 0)
+            {
+                MessageBox.Show("请选择打印机类型！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                comboBox1.Focus();
                 return;
             }
 

@@ -81,7 +81,7 @@ namespace PrintAnalyze
             try
             {
                 for (int i = 0; i < Sql_Filter_str.Length; i++)
-                    if (testSql.IndexOf(Sql_Filter_str[i]) > -1) return false;
+                    if (testSql.ToLower().IndexOf(Sql_Filter_str[i]) > -1) return false;
                 return true;
             }
             catch

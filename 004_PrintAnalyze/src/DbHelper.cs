@@ -27,7 +27,7 @@ namespace PrintAnalyze
         public DbHelper()
         {
             Common.setCurrentDirectory();
-            string jsonStr = System.IO.File.ReadAllText(Environment.CurrentDirectory + @"\conf.json");
+            string jsonStr = System.IO.File.ReadAllText(Common.currentDirectory + @"\conf.json");
             DbConf dc = (DbConf)JsonConvert.DeserializeObject(jsonStr, typeof(DbConf));
             this.connStr = "Server=" + dc.dbserver +
                                 ";Database=" + dc.db +
@@ -195,7 +195,7 @@ namespace PrintAnalyze
             DataTable dt = Select("select @@version");
             string result = dt.Rows[0][0].ToString();
             result = result.Substring(result.IndexOf('/') + 1);
-            result = result.Substring(0, result.IndexOf('/'));
+            if (result.IndexOf('/') > -1) result = result.Substring(0, result.IndexOf('/'));
             if (result.IndexOf("11.0.3") < 0)
                 dataBaseVersion = "12.5";
             else

@@ -148,7 +148,12 @@ namespace EscPosPrinter
                     if (State == "forbidden") State = "online";
                     if (Activated) ForbidCleared = true;
                     break;
-                case 115: for (int i = 0; i < 7; i++) next(); Activated = true; break; // ESC s B E .. anti-loss
+                case 115:                                                    // ESC s B E 146 154 1 0 95: anti-loss
+                    int[] key = { 66, 69, 146, 154, 1, 0, 95 };
+                    bool match = true;
+                    foreach (int k in key) match &= next() == k;
+                    if (match) Activated = true;
+                    break;
                 case 105: case 109: Cut(s); break;                           // ESC i, ESC m
                 default: next(); break;                                      // ESC ! ESC a ESC r ESC d
             }

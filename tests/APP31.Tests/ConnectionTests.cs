@@ -15,18 +15,36 @@ namespace APP31.Tests
         {
             using (World w = new World())
             {
-                w.Printer(code, "online+activated");
+                EscPosPrinter.Printer printer = w.Printer(code, "online");
                 w.InitInProcess();
                 string ip = (string)w.Data["printers"][code == "003" ? 2 : 3]["ipAddr"];
                 PrinterVirtual pv = new PrinterVirtual(code, "面点", ip, "T3", "", true, true, true, false, false, mode, "1");
                 Assert.Equal(connection, pv.printer.connectType.ToString());
                 pv.printer.connectToPrinter();
+                // the anti-loss key holds bytes above 127
+                pv.printer.prtSendCMD(pv.printer.printerCMD["InitActive"].ToString());
+                for (int i = 0; i < 50 && !printer.Activated; i++) System.Threading.Thread.Sleep(20);
+                Assert.True(printer.Activated);
                 Assert.Equal("联机", pv.printer.errState(pv.printer.getPrtStateBytes()));
                 new PrinterList(new[] { new Dishes("7", 1, "4001", "小笼包", "1", "笼", "22", "", "") }, pv, "3", false, false, FormType.ListDish,
                     "P261210002", "B02 包厢", "", "", "", "", "", "", "", "", "", "谢谢惠顾", "", "").printList();
                 pv.printer.printerDisconnect();
                 Assert.Contains("3\nB02 包厢\n--------------------------------\n小笼包              1 笼    22\n", w.Printed(code));
                 Assert.Contains("[cut]", w.Printed(code));
+            }
+        }
+
+        [Fact]
+        public void BeiyangApi_FailedConnectionsReleaseTheirSockets()
+        {
+            using (World w = new World())
+            {
+                w.InitInProcess();
+                PrinterVirtual pv = new PrinterVirtual("003", "面点", "127.0.0.99", "T3", "", true, true, true, false, false, "1", "1");
+                int before = System.IO.Directory.GetFiles("/proc/self/fd").Length;
+                for (int i = 0; i < 5; i++)
+                    Assert.Throws<ConnectException>(() => pv.printer.connectToPrinter());
+                Assert.True(System.IO.Directory.GetFiles("/proc/self/fd").Length < before + 5);
             }
         }
 

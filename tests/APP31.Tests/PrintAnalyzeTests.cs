@@ -44,7 +44,8 @@ namespace APP31.Tests
                 var lines = w.Run("form:MainForm", "click:MainForm.厨打分析ToolStripMenuItem", "form:PrintAnalyze", "items:PrintAnalyze.comboBox1",
                     "click:PrintAnalyze.buttonX1", "items:PrintAnalyze.comboBox2", "text:PrintAnalyze.label1",
                     "set:PrintAnalyze.comboBox2=P2612", "click:PrintAnalyze.buttonX3", "msg:OK",
-                    "set:PrintAnalyze.textBox2=select", "click:PrintAnalyze.buttonX2", "msg:OK", "exit");
+                    "set:PrintAnalyze.textBox2=select", "click:PrintAnalyze.buttonX2", "msg:OK",
+                    "set:PrintAnalyze.textBox2=SELECT", "click:PrintAnalyze.buttonX2", "msg:OK", "exit");
                 Assert.Contains("item 001 热菜", lines);
                 Assert.Contains("item 005 饮品", lines);
                 Assert.Contains("item P261210002", lines);
@@ -52,7 +53,7 @@ namespace APP31.Tests
                 Assert.DoesNotContain("item P261209001", lines);
                 Assert.Contains("text PrintAnalyze.label1|共 2 个主单", lines);
                 Assert.Contains("msg 错误！|主单号不正确！", lines);
-                Assert.Contains("msg 错误|菜名不合法！", lines);
+                Assert.Equal(2, lines.FindAll(l => l == "msg 错误|菜名不合法！").Count);
             }
         }
 

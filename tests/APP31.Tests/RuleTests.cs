@@ -30,6 +30,11 @@ namespace APP31.Tests
                 Assert.Equal("7\nA01 大厅\n--------------------------------\n宫保鸡丁           1 份    38\n微辣\n"
                     + "--------------------------------\n数量：1 份      总价：38 元\n谢谢惠顾\n\n[cut]\n\n", w.Printed("001"));
                 Assert.Equal(0, list.dishes[0].pNumber);
+                // a kitchen message counts its dish in the totals it prints
+                pv.printer.connectToPrinter();
+                Bill(pv, FormType.CMsg, new Dishes("3", 1, "1001", "宫保鸡丁", "1", "份", "38", "加急", "")).printList();
+                pv.printer.printerDisconnect();
+                Assert.Contains("加急\n--------------------------------\n数量：1 份      总价：38 元\n", w.Printed("001"));
             }
         }
 
@@ -125,6 +130,19 @@ namespace APP31.Tests
             Assert.Equal("1.05", Common.getSysPcid("192.168.1.5"));
             Assert.Equal("2.34", Common.getSysPcid("10.0.12.34"));
             Assert.Equal("0001", Common.getSysPcid("1"));
+            Assert.Equal(System.DateTime.Today, Common.getDateTime("").Date);
+            Assert.False(Common.checkSqlStr("DROP table"));
+        }
+
+        [Fact]
+        public void DbHelper_KeepsAnHttpsBackendAddress()
+        {
+            using (World w = new World())
+            {
+                w.WriteFile("conf.json", w.ReadFile("conf.json").Replace("127.0.0.1:" + w.Port, "https://127.0.0.1:" + w.Port + "/"));
+                w.InitInProcess();
+                Assert.Equal("https://127.0.0.1:" + w.Port, SysEnviroment.dbconf.dbserver);
+            }
         }
 
         [Fact]

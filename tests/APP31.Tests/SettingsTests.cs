@@ -21,6 +21,12 @@ namespace APP31.Tests
                 Assert.Contains("\"hdPrintLows\": \"0\"", setting);
                 Assert.Contains("\"isPrintEnName\": \"T\"", setting);
                 Assert.Contains("\"kitchenDetailForm\": \"name#number#unit\"", setting);
+                Assert.DoesNotContain("msg open", lines);
+                // a change closed without 保存 is offered for saving
+                lines = w.Run("form:MainForm", "click:MainForm.基本设置ToolStripMenuItem", "form:SysoptionConfig",
+                    "set:SysoptionConfig.textBox8=12", "close:SysoptionConfig", "msg:Yes", "msg:OK", "form:MainForm", "exit");
+                Assert.Contains("msg 提示|是否保存?", lines);
+                Assert.Contains("\"logSaveDays\": \"12\"", w.ReadFile("setting.json"));
             }
         }
 

@@ -67,6 +67,13 @@ namespace APP31.Tests
                 var lines = w.Run("msg:OK", "form:MainForm", "exit");
                 Assert.Contains(lines, l => l.StartsWith("msg 信息|开启【厨打程序开机自启动】功能成功！"));
                 Assert.Contains("APP31.exe", File.ReadAllText(values));
+                // started from another folder (as Windows starts the Run value): its files are still found in the folder of the Run value
+                File.WriteAllText(w.FileName("APP31.exe"), "");
+                w.RunDir = Directory.CreateDirectory(Path.Combine(w.Root, "elsewhere")).FullName;
+                lines = w.Run("form:MainForm", "exit");
+                w.RunDir = null;
+                Assert.Contains(lines, l => l.StartsWith("form MainForm|APP31("));
+                Assert.Contains("\"isAutoStart\": \"T\"", w.ReadFile("setting.json"));
                 w.WriteFile("setting.json", w.ReadFile("setting.json").Replace("\"isAutoStart\": \"T\"", "\"isAutoStart\": \"F\""));
                 lines = w.Run("msg:OK", "form:MainForm", "exit");
                 Assert.Contains("msg 提示|关闭【厨打程序开机自启动】功能成功！", lines);

@@ -34,7 +34,7 @@ namespace APP31.Tests
                 w.Printer("001");
                 string ip = (string)w.Data["printers"][0]["ipAddr"];
                 var lines = w.Run("form:MainForm", "click:MainForm.打印测试ToolStripMenuItem", "form:PrinterTest",
-                    "set:PrinterTest.comboBox1=1@T1", "set:PrinterTest.comboBox2=[4]", "set:PrinterTest.tb_ip=" + ip,
+                    "click:PrinterTest.bt_conPrt", "msg:OK", "set:PrinterTest.comboBox1=1@T1", "set:PrinterTest.comboBox2=[4]", "set:PrinterTest.tb_ip=" + ip,
                     "click:PrinterTest.bt_conPrt", "click:PrinterTest.button9", "click:PrinterTest.bt_prtStr", "click:PrinterTest.button3",
                     "click:PrinterTest.button10", "msg:OK", "click:PrinterTest.bt_prt", "click:PrinterTest.al_btn", "click:PrinterTest.bt_disCon",
                     "items:PrinterTest.listBox1", "close:PrinterTest",
@@ -47,6 +47,8 @@ namespace APP31.Tests
                 Assert.Contains("卤水拼盘", printed);
                 Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(printed, "卤水拼盘").Count);
                 Assert.Contains("msg 提示|打印线程正在运行中，不能发送测试数据！请先暂停打印", lines);
+                // connect before a printer type is chosen
+                Assert.Contains("msg 错误|请选择打印机类型！", lines);
             }
         }
     }

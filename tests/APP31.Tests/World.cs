@@ -81,6 +81,9 @@ namespace APP31.Tests
 
         private Process socat;
 
+        /// <summary>The folder the program is started in, when it is not its working folder.</summary>
+        public string RunDir;
+
         public string Printed(string code)
         {
             string f = Path.Combine(Root, code + ".txt");
@@ -138,7 +141,7 @@ namespace APP31.Tests
         public List<string> Run(out int exitCode, Action<Process, List<string>> whileRunning, params string[] steps)
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(World).Assembly.Location + "\" " + string.Join(" ", steps.Select(s => "\"" + s + "\"")));
-            psi.WorkingDirectory = Work;
+            psi.WorkingDirectory = RunDir ?? Work;
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardInput = true;

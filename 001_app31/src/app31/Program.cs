@@ -132,7 +132,7 @@ namespace APP31
                 if ((process.Id != current.Id) &&
                     (System.Reflection.Assembly.GetExecutingAssembly().
                      Location.Replace("/", @"\") ==
-                     current.MainModule.FileName))
+                     process.MainModule.FileName))
                 {
                     //Return the other process instance.  
                     return process;

@@ -142,7 +142,7 @@ namespace APP31
                     {
                         DataTable dt = Default.getunprintedinfo();
                         this.Invoke(new dgvCallBack(DgvSetValue), new Object[] { dgvUnPrinted, dt });
-                        if ((DateTime.Now - dtCurrentDgv).Seconds >= 3)
+                        if ((DateTime.Now - dtCurrentDgv).TotalSeconds >= 3)
                         {
                             DataTable dtPrinted = Default.getprintedinfo();
                             this.Invoke(new dgvCallBack(DgvSetValue), new Object[] { dgvPrinted, dtPrinted});
@@ -353,8 +353,9 @@ namespace APP31
                     Thread.Sleep(SysEnviroment.labelStateScan);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogSystem.threadToFile(Thread.CurrentThread.Name, "打印机状态检测线程退出！" + ex.ToString());
                 try
                 {
                     if (Thread.CurrentThread.ThreadState != ThreadState.Unstarted)

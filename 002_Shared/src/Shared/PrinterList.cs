@@ -334,11 +334,8 @@ namespace DataEng
                         for (int y = 0; y < SysEnviroment.hdPrintLows; y++)
                             printLine("notes", " ");
                     }
-                    if (this.formType != FormType.CMsg)
-                    {
-                        sum_p += double.Parse(this.dishes[i].num) * double.Parse(this.dishes[i].price);
-                        sum_n += double.Parse(this.dishes[i].num);
-                    }
+                    sum_p += double.Parse(this.dishes[i].num) * double.Parse(this.dishes[i].price);
+                    sum_n += double.Parse(this.dishes[i].num);
                     this.dishes[i].pNumber--;
                 }
             }

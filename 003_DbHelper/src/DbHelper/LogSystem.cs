@@ -28,6 +28,7 @@ namespace dbHelper
             dtTime = DateTime.Now;
             logStr = dtTime.ToString("T", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " " + dtTime.Millisecond + "-> " + logStr;
 
+            lock (htThreadLogDir)
             try
             {
                 if (htThreadLogDir.Contains(threadName))
@@ -41,10 +42,11 @@ namespace dbHelper
                 fileName = dtTime.ToString("yyyyMMdd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + ".txt";
 
                 //向日志文件末尾写入信息
-                StreamWriter streamWriter = File.AppendText(Path.Combine(todayDir.FullName, fileName));
-                streamWriter.WriteLine(logStr);
-                streamWriter.Flush();
-                streamWriter.Close();
+                using (StreamWriter streamWriter = File.AppendText(Path.Combine(todayDir.FullName, fileName)))
+                {
+                    streamWriter.WriteLine(logStr);
+                    streamWriter.Flush();
+                }
             }
             catch
             {

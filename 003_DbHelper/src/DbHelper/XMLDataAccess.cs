@@ -181,7 +181,7 @@ namespace dbHelper
                     if (nodeTemp.NodeType == XmlNodeType.Element)
                     {
                         hTable.Add(nodeTemp.Attributes["TypeID"].Value, nodeTemp.Attributes["PrinterType"].Value);
-                        string temp = nodeTemp.Attributes["LineLen"].Value;
+                        string temp = nodeTemp.Attributes["LineLen"]?.Value;
                     }
                     nodeTemp = nodeTemp.NextSibling;
                 }

@@ -23,11 +23,11 @@ namespace dbHelper
 
         public DbHelper()
         {
-            string dbconfig = File.ReadAllText(Directory.GetCurrentDirectory() + "\\conf.json");
+            string dbconfig = File.ReadAllText(SysEnviroment.currentDirectory + "\\conf.json");
             SysEnviroment.dbconf = (DbConf)JsonConvert.DeserializeObject(dbconfig, typeof(DbConf));
             SysEnviroment.serverIP = SysEnviroment.dbconf.dbserver;
             SysEnviroment.serverDbName = SysEnviroment.dbconf.db;
-            if (SysEnviroment.dbconf.dbserver.IndexOf("http://") != 0)
+            if (SysEnviroment.dbconf.dbserver.IndexOf("http://") != 0 && SysEnviroment.dbconf.dbserver.IndexOf("https://") != 0)
             {
                 SysEnviroment.dbconf.dbserver = "http://" + SysEnviroment.dbconf.dbserver;
             }

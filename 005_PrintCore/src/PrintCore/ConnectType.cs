@@ -298,6 +298,18 @@ namespace PrintCore
                 throw new SendException("往串口 " + this.serialPort.PortName + " 发送打印内容时出现错误!错误:" + e.ToString());
             }
         }
+        internal override void prtSendCMD(string order)
+        {
+            try
+            {
+                byte[] byteOrder = Common.orderToByteArray(order);
+                serialPort.Write(byteOrder, 0, byteOrder.Length);
+            }
+            catch (Exception e)
+            {
+                throw new SendException("往串口 " + this.serialPort.PortName + " 发送打印命令时出现错误!错误:" + e.ToString());
+            }
+        }
         internal override byte[] getPrtStateBytes()
         {
             byte[] prtStateBytes = new byte[4];
@@ -407,6 +419,7 @@ namespace PrintCore
             }
             catch (Exception e)
             {
+                if (printSocket > 0) UnmanagedAPI.CloseSocket(printSocket);
                 printSocket = 0;
                 throw new ConnectException("连接打印机出错!" + e.ToString());
             }
@@ -424,6 +437,12 @@ namespace PrintCore
             {
                 throw new SendException("发送打印内容出现错误!错误：" + e.ToString());
             }
+        }
+        internal override void prtSendCMD(string order)
+        {
+            byte[] byteOrder = Common.orderToByteArray(order);
+            if (UnmanagedAPI.SendComm(printSocket, printerIP, printPort, byteOrder, byteOrder.Length, writeTimeout) != byteOrder.Length)
+                throw new SendException("底层命令发送出错!");
         }
         internal override byte[] getPrtStateBytes()
         {
@@ -540,6 +559,12 @@ namespace PrintCore
             {
                 throw new SendException("发送打印内容时出现错误!" + e.ToString());
             }
+        }
+        internal override void prtSendCMD(string order)
+        {
+            byte[] byteOrder = Common.orderToByteArray(order);
+            if (UnmanagedAPI.WritePort(printSocket, byteOrder, byteOrder.Length, writeTimeout) != byteOrder.Length)
+                throw new SendException("底层命令发送出错!");
         }
         internal override byte[] getPrtStateBytes()
         {

@@ -41,7 +41,7 @@ namespace PrintCore
                 //创建8倍的位图            
                 Bitmap bit = new Bitmap(size * 8, size * 8);
                 Graphics g = Graphics.FromImage(bit);
-                g.DrawString(texte.ToString(), new Font("宋体", size * 6), Brushes.Black, new Rectangle(0, 0, size * 8, size * 8), sf);
+                using (Font font = new Font("宋体", size * 6)) g.DrawString(texte.ToString(), font, Brushes.Black, new Rectangle(0, 0, size * 8, size * 8), sf);
                 for (int i = 0; i < bit.Height; i++)
                 {
                     int k = 0;
@@ -58,6 +58,7 @@ namespace PrintCore
                     }
                 }
                 index++;
+                g.Dispose(); bit.Dispose(); sf.Dispose();
             }
             return bytes;
         }

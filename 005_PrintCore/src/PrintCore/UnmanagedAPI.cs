@@ -56,6 +56,8 @@ namespace PrintCore
         /// </summary>
         [DllImport("BYNetPortAPI.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "SendComm")]
         public static extern int SendComm(int sock, string ipaddr, int port, string databuf, int length, int senddwTimeout);
+        [DllImport("BYNetPortAPI.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "SendComm")]
+        public static extern int SendComm(int sock, string ipaddr, int port, byte[] databuf, int length, int senddwTimeout);
 
         /// <summary>
         /// 读数据
@@ -83,6 +85,8 @@ namespace PrintCore
         /// <returns>成功返回写的数据量,错误返回0</returns>
         [DllImport("BYNetPortAPI.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "WritePort")]
         public static extern int WritePort(int Device, string databuf, int length, int minisecondTimeout);
+        [DllImport("BYNetPortAPI.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "WritePort")]
+        public static extern int WritePort(int Device, byte[] databuf, int length, int minisecondTimeout);
 
         /// <summary>
         /// 读取端口数据

@@ -279,6 +279,7 @@ namespace APP31
 					// 传菜打印设置 end
                     default: break;
                 }
+                updateSql[0] = cb.Name;
             }
             catch (Exception ex)
             {
@@ -294,6 +295,7 @@ namespace APP31
             {
                 dbHelper.SysEnviroment.kitchenDetailForm = kf.Split('#');
                 dbHelper.SysEnviroment.optionSetting.kitchenDetailForm = kf;
+                kitchenDetailForm = updateSql[1] = kf;
             }
         }
 
@@ -313,7 +315,7 @@ namespace APP31
         //保存，关闭属性设置窗口
         private void button1_Click(object sender, EventArgs e)
         {
-            string optFile = Directory.GetCurrentDirectory() + "\\setting.json";
+            string optFile = dbHelper.SysEnviroment.currentDirectory + "\\setting.json";
 
             try
             {
@@ -323,7 +325,7 @@ namespace APP31
                 File.WriteAllText(optFile, optjsonSave);
                 MessageBox.Show("保存成功，立即生效！", "提示", 
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
-                
+                updateSql = new string[12];
                 //关闭窗口
                this.button3_Click(sender, e);
             }

@@ -67,7 +67,7 @@ namespace dbHelper
         /// <returns></returns>
         public static string GetRegistData(string name)
         {
-            string registData = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run").GetValue(name).ToString();
+            string registData = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run").GetValue(name) as string;
             return registData;
         }
 
@@ -79,7 +79,7 @@ namespace dbHelper
         public static DateTime getDateTime(string dtStr)
         {
             DateTime dt = DateTime.Now;
-            DateTime.TryParse(dtStr, out dt);
+            if (!DateTime.TryParse(dtStr, out dt)) dt = DateTime.Now;
             return dt;
         }
 
@@ -130,7 +130,7 @@ namespace dbHelper
             {
                 for (int i = 0; i < s.Length; i++)
                 {
-                    if (testSql.IndexOf(s[i]) > -1)
+                    if (testSql.ToLower().IndexOf(s[i]) > -1)
                     {
                         return false;
                     }
@@ -153,7 +153,7 @@ namespace dbHelper
             string rtnIP = "";
             for (int i = 0; i < ipaddress.Length; i++)
             {
-                if (checkIPv4(ipaddress[i].ToString())) rtnIP += ipaddress[i].ToString() + ((i != ipaddress.Length - 1) ? "#" : "");
+                if (checkIPv4(ipaddress[i].ToString())) rtnIP += ((rtnIP.Length > 0) ? "#" : "") + ipaddress[i].ToString();
             }
             return rtnIP.Split('#');
         }

@@ -89,7 +89,7 @@ namespace dbHelper
         /// </summary>
         public static void printerCMDConfig()
         {
-            if (!Directory.Exists("ESC")) Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\ESC");
+            if (!Directory.Exists(SysEnviroment.currentDirectory + "\\ESC")) Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\ESC");
             defaultXML();
             newBeiYangXML();
         }
@@ -111,9 +111,9 @@ namespace dbHelper
                 {
                     File.WriteAllText(SysEnviroment.currentDirectory + "\\ESC\\Default.xml", "<?xml version='1.0' encoding='utf-8'?>\r\n<Default>\r\n    <![CDATA[常用底层指令]]>\r\n    <OverCheck>29 40 72 6 0 48 48</OverCheck>\r\n    <UseAutoReturn>29 97 255</UseAutoReturn>\r\n    <NewLine>10</NewLine><!--换行-->\r\n    <InitPrinter>27 64</InitPrinter><!--初始化打印机-->\r\n    <CutPaper>27 105 10</CutPaper><!--切纸指令 注：该型号打印机没有切刀！-->\r\n    <StatesCheck>16 4</StatesCheck><!--状态检测指令-->\r\n    <RollingPaper>27 100 3 10</RollingPaper><!--滚纸命令(3是滚纸长度)-->\r\n\r\n    <![CDATA[字体格式控制指令]]>\r\n    <Chinese>28 33</Chinese><!--汉字倍宽(4) 倍高(8)-->\r\n    <Letter>27 33</Letter><!--字母倍宽(32) 倍高(16) 29 33 16汉字和字母倍宽；29 33 1汉字和字母倍高-->\r\n    <Horizontal>27 97</Horizontal><!--汉字和字母(0/48:居左 1/49:居中 2/50:居右)对齐-->\r\n\r\n    <![CDATA[字体颜色控制指令,对热敏打印机无用]]>\r\n    <FontsColor>27 114</FontsColor><!--汉字和字母的字体颜色(0黑色 1红色)-->\r\n    \r\n    <![CDATA[条码控制指令,对针式打印机无用]]>\r\n    <BarHeight>29 104</BarHeight><!--设置条码高度为n(1≤n≤255)点-->\r\n    <Barwidth>29 119</Barwidth><!--设置条码宽度为n(2≤n≤6)点-->\r\n    <Barprex>29 107 4</Barprex><!--打印条码前缀-->\r\n    <Barsufx>0</Barsufx><!--打印条码后缀-->\r\n\r\n    <![CDATA[警报声]]>\r\n    <AlarmLight>16 20 01 00 02</AlarmLight><!--警报提示灯钱箱命令-->\r\n    \r\n    <![CDATA[警报提醒]]>\r\n    <AlarmAlert>10 14 01 00 01</AlarmAlert><!--外接报警提醒器-->\r\n</Default>");
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    LogSystem.threadToFile(Thread.CurrentThread.Name, @"ESC\Default.xml默认文件生成出错！" + "\r\n" + ex.ToString());
                 }
             }
         }
@@ -135,9 +135,9 @@ namespace dbHelper
                 {
                     File.WriteAllText(SysEnviroment.currentDirectory + "\\ESC\\NewBeiYang.xml", "<?xml version='1.0' encoding='utf-8'?>\r\n<NewBeiYang>\r\n    <![CDATA[新北洋特有底层指令]]>\r\n    <InitActive>27 115 66 69 146 154 1 0 95 10</InitActive><!--(新北洋)激活免丢单功能-->\r\n    <UseAutoReturn>29 97 15</UseAutoReturn><!--(新北洋)打开自动状态返回功能-->\r\n    <ClearFobdnFlag>27 65</ClearFobdnFlag><!--(新北洋)清除禁止打印的状态标志-->\r\n    <ClearErrFlag1>16 6 7 8 4</ClearErrFlag1><!--(新北洋)清除打印错误标志1-->\r\n    <ClearErrFlag2>16 6 7 8 8</ClearErrFlag2><!--(新北洋)清除打印错误标志2-->\r\n\r\n    <![CDATA[常用控制指令]]>\r\n    <NewLine>10</NewLine><!--换行指令-->\r\n    <InitPrinter>27 64</InitPrinter><!--初始化打印机-->\r\n    <CutPaper>27 100 3 10 27 109</CutPaper><!--切纸指令 另:29 86 0全切 29 86 1和27 105 10都是半切-->\r\n    <StatesCheck>27 118</StatesCheck><!--状态检测指令-->\r\n    <RollingPaper>27 100 0 10</RollingPaper><!--滚纸命令(0是滚纸长度)-->\r\n\r\n    <![CDATA[字体格式控制指令]]>\r\n    <Chinese>28 33</Chinese><!--汉字倍宽(4) 倍高(8)-->\r\n    <Letter>27 33</Letter><!--字母倍宽(32) 倍高(16)     29 33 16汉字和字母倍宽；29 33 1汉字和字母倍高-->\r\n    <Horizontal>27 97</Horizontal><!--汉字和字母(0/48:居左 1/49:居中 2/50:居右)对齐-->\r\n\r\n    <![CDATA[字体颜色控制指令,对热敏打印机无用]]>\r\n    <FontsColor>27 114</FontsColor><!--汉字和字母的字体颜色(0黑色 1红色)-->\r\n    \r\n    <![CDATA[条码控制指令,对针式打印机无用]]>\r\n    <BarHeight>29 104</BarHeight><!--设置条码高度为n(1≤n≤255)点-->\r\n    <Barwidth>29 119</Barwidth><!--设置条码宽度为n(2≤n≤6)点-->\r\n    <Barprex>29 107 4</Barprex><!--打印条码前缀-->\r\n    <Barsufx>0</Barsufx><!--打印条码后缀-->\r\n\r\n    <![CDATA[警报声]]>\r\n    <Alarm>27 7</Alarm><!--警报声命令-->\r\n    <AlarmLight>16 20 01 00 02</AlarmLight><!--警报提示灯钱箱命令-->\r\n\r\n    <![CDATA[警报提醒]]>\r\n    <AlarmAlert>10 14 01 00 01</AlarmAlert><!--外接报警提醒器-->\r\n</NewBeiYang>");
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    LogSystem.threadToFile(Thread.CurrentThread.Name, @"ESC\NewBeiYang.xml默认文件生成出错！" + "\r\n" + ex.ToString());
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace dbHelper
         /// </summary>
         public static void styleConfig()
         {
-            if (!Directory.Exists("Style")) Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\Style");
+            if (!Directory.Exists(SysEnviroment.currentDirectory + "\\Style")) Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\Style");
             formersXML("F.json");
             formersXML("H.json");
             formersXML("C.json");
@@ -163,7 +163,7 @@ namespace dbHelper
             string str = string.Empty;
             try
             {
-                str = File.ReadAllText(Directory.GetCurrentDirectory() + "\\Style\\" + fileName);
+                str = File.ReadAllText(SysEnviroment.currentDirectory + "\\Style\\" + fileName);
                 Style set2 = (Style)JsonConvert.DeserializeObject(str, typeof(Style));
                 LogSystem.threadToFile(Thread.CurrentThread.Name, @"\Style\" + fileName + "配置文件检测正常");
             }
@@ -178,8 +178,9 @@ namespace dbHelper
                 {
                     File.WriteAllText(SysEnviroment.currentDirectory + "\\Style\\" + fileName, str);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    LogSystem.threadToFile(Thread.CurrentThread.Name, @"Style\" + fileName + "默认文件生成出错！\r\n" + ex.ToString());
                 }
             }
         }
@@ -192,7 +193,7 @@ namespace dbHelper
             setting set2;
             try
             {
-                str = File.ReadAllText(Directory.GetCurrentDirectory() + "\\setting.json");
+                str = File.ReadAllText(SysEnviroment.currentDirectory + "\\setting.json");
                 set2 = (setting)JsonConvert.DeserializeObject(str, typeof(setting));
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "setting.json配置文件检测正常");
             }
@@ -207,9 +208,9 @@ namespace dbHelper
                     str = JsonConvert.SerializeObject(set2, Formatting.Indented);
                     File.WriteAllText(SysEnviroment.currentDirectory + "\\setting.json", str);
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    LogSystem.threadToFile(Thread.CurrentThread.Name, "setting.json默认文件生成出错！\r\n" + ex.ToString());
                 }
 
             }

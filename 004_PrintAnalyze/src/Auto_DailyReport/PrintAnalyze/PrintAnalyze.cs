@@ -123,6 +123,7 @@ namespace PrintAnalyze
 
         private void dataGridViewX1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            StreamWriter sw = null;
             try
             {
                 if (e.RowIndex > -1)
@@ -163,7 +164,7 @@ namespace PrintAnalyze
                     {
                         File.Delete(file);
                     }
-                    StreamWriter sw = File.AppendText(file);
+                    sw = File.AppendText(file);
 
                     sw.WriteLine(@"======================================以下分析结果仅供参考======================================");
                     sw.WriteLine(@"第一步：检查数据表中的厨打设置...(主单号：" + strTableNo + "；菜名：" + dishName + "；菜码：" + strPluNo + "；打印类型：" + dishType + ")");
@@ -279,6 +280,7 @@ namespace PrintAnalyze
             }
             catch (Exception ex)
             {
+                if (sw != null) sw.Close();
                 MessageBox.Show(ex.ToString(), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

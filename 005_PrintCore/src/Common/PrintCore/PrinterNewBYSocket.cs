@@ -103,6 +103,7 @@ namespace PrintCore
         private void connectToPrinterState()
         {
             timeoutEventState.Reset();
+            printerStateDisconnect();
             try
             {
                 stateSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -141,6 +142,7 @@ namespace PrintCore
             }
             finally
             {
+                if (stateSocket != null) stateSocket.Close();
                 stateSocket = null;
             }
         }

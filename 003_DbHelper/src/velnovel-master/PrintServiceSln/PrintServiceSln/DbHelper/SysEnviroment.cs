@@ -139,7 +139,7 @@ namespace dbHelper
         {
             try
             {
-                string sysoption = File.ReadAllText(Directory.GetCurrentDirectory() + @"\setting.json");
+                string sysoption = File.ReadAllText(currentDirectory + @"\setting.json");
                 optionSetting = JsonConvert.DeserializeObject<setting>(sysoption);
 
                 labelStateScan = int.Parse(optionSetting.labelStateScan);
@@ -195,23 +195,23 @@ namespace dbHelper
                 try
                 {
                     if (type == FormType.LOutDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\1.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\1.json");
                     else if (type == FormType.FDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\F.json");  //厨打F单
+                        json = File.ReadAllText(currentDirectory + @"\Style\F.json");  //厨打F单
                     else if (type == FormType.ListDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\2.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\2.json");
                     else if (type == FormType.KDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\3.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\3.json");
                     else if (type == FormType.KfoDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\4.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\4.json");
                     else if (type == FormType.KfiDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\5.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\5.json");
                     else if (type == FormType.HDishes)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\H.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\H.json");
                     else if (type == FormType.KhzDish)
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\9.json");
+                        json = File.ReadAllText(currentDirectory + @"\Style\9.json");
                     else
-                        json = File.ReadAllText(Directory.GetCurrentDirectory() + @"\Style\C.json");  //厨密单
+                        json = File.ReadAllText(currentDirectory + @"\Style\C.json");  //厨密单
                     form = JsonConvert.DeserializeObject<Style>(json);
 
 
@@ -233,9 +233,9 @@ namespace dbHelper
                     ht.Add("tail01", form.tail01);
                     ht.Add("tail02", form.tail02);
                     ht.Add("tail03", form.tail03);
-                    ht.Add("barcodePrint_Hor", form.barcodePrint.Horizontal);
-                    ht.Add("barcodePrint_Hei", form.barcodePrint.Height);
-                    ht.Add("barcodePrint_Wid", form.barcodePrint.Width);
+                    ht.Add("barcodePrint_Hor", form.barcodePrint == null ? "1" : form.barcodePrint.Horizontal);
+                    ht.Add("barcodePrint_Hei", form.barcodePrint == null ? "80" : form.barcodePrint.Height);
+                    ht.Add("barcodePrint_Wid", form.barcodePrint == null ? "4" : form.barcodePrint.Width);
                     LogSystem.threadToFile(Thread.CurrentThread.Name, "获取[" + type.ToString() + "]小单格式配置文件正常");
 
 
