@@ -14,7 +14,7 @@ dotnet build "$top/stubs/PosBackend" -nologo -v q
 dotnet build "$top/stubs/EscPosPrinter" -nologo -v q
 mkdir -p "$run/APP31" "$run/printers"
 # the program joins paths with backslashes: under Mono its files are named "APP31\..." in run/
-[ -f "$run/APP31\\conf.json" ] || cp "$top/001_app31/conf.json" "$run/APP31\\conf.json"
+[ -f "$run/APP31\\conf.json" ] || cp "$top/APP31/conf.json" "$run/APP31\\conf.json"
 # Mono's registry needs the Run key that the program reads at start
 export MONO_REGISTRY_PATH=$run/registry
 mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/windows/currentversion/run"

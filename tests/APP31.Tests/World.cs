@@ -43,7 +43,7 @@ namespace APP31.Tests
             Work = Path.Combine(Root, "w");
             Directory.CreateDirectory(Work);
             Directory.CreateDirectory(Path.Combine(Root, "reg/LocalMachine/software/microsoft/windows/currentversion/run"));
-            JObject conf = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "001_app31/conf.json")));
+            JObject conf = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "APP31/conf.json")));
             conf["dbserver"] = "127.0.0.1:" + Port;
             WriteFile("conf.json", conf.ToString());
             Data = JObject.Parse(File.ReadAllText(Path.Combine(Repo, "stubs/PosBackend/sample-data.json")));
