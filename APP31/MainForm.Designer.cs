@@ -212,7 +212,7 @@ namespace APP31
             this.tbStateInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.tbStateInterval.WordWrap = false;
             this.tbStateInterval.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbStateInterval_KeyUp);
-            this.tbStateInterval.Leave += new System.EventHandler(this.TbStateInterval_TextChanged);
+            this.tbStateInterval.Leave += new System.EventHandler(this.tbStateInterval_Leave);
             // 
             // label2
             // 
@@ -233,7 +233,7 @@ namespace APP31
             this.tbUnPrintInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.tbUnPrintInterval.WordWrap = false;
             this.tbUnPrintInterval.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbUnPrintInterval_KeyUp);
-            this.tbUnPrintInterval.Leave += new System.EventHandler(this.TbPrintInterval_TextChanged);
+            this.tbUnPrintInterval.Leave += new System.EventHandler(this.tbUnPrintInterval_Leave);
             // 
             // label1
             // 

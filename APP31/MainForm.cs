@@ -192,14 +192,13 @@ namespace APP31
         }
         private void buttonX1_Click(object sender, EventArgs e)
         {
-            if (((Control)this.buttonX1).Text == "暂停打印")
+            if (this.buttonX1.Text == "暂停打印")
             {
                 try
                 {
                     SysEnviroment.isPrintThreadRunning = false;
-                    foreach (Object th in printerThreadList)
+                    foreach (Thread th1 in printerThreadList)
                     {
-                        Thread th1 = (Thread)th;
                         if (th1.ThreadState != ThreadState.Unstarted)
                         {
                             th1.Suspend();
@@ -212,19 +211,18 @@ namespace APP31
                     LogSystem.threadToFile(Thread.CurrentThread.Name, "线程暂停时出现问题：\r\n" + ex.ToString());
                 }
                 this.buttonX1.Enabled = false;
-                ((Control)this.buttonX1).Text = "恢复打印";
+                this.buttonX1.Text = "恢复打印";
                 this.buttonX1.Image = global::APP31.Properties.Resources.play1;
-                ((Control)this.buttonX1).ForeColor = Color.Red;
+                this.buttonX1.ForeColor = Color.Red;
                 this.buttonX1.Enabled = true;
             }
-            else if (((Control)this.buttonX1).Text == "恢复打印")
+            else if (this.buttonX1.Text == "恢复打印")
             {
                 try
                 {
                     SysEnviroment.isPrintThreadRunning = true;
-                    foreach (Object th in printerThreadList)
+                    foreach (Thread th1 in printerThreadList)
                     {
-                        Thread th1 = (Thread)th;
                         if (th1.ThreadState == ThreadState.Suspended)
                         {
                             th1.Resume();
@@ -237,9 +235,9 @@ namespace APP31
                     LogSystem.threadToFile(Thread.CurrentThread.Name, "线程恢复时出现问题：\r\n" + ex.ToString());
                 }
                 this.buttonX1.Enabled = false;
-                ((Control)this.buttonX1).Text = "暂停打印";
+                this.buttonX1.Text = "暂停打印";
                 this.buttonX1.Image = global::APP31.Properties.Resources.pause1;
-                ((Control)this.buttonX1).ForeColor = System.Drawing.SystemColors.ControlText;
+                this.buttonX1.ForeColor = System.Drawing.SystemColors.ControlText;
                 this.buttonX1.Enabled = true;
             }
         }
@@ -301,12 +299,12 @@ namespace APP31
                                 state = "8";
                                 break;
                         }
-                        PosPrinter pposPrinter = new PosPrinter();
-                        pposPrinter.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-                        pposPrinter.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
-                        pposPrinter.code = pvs[i].code;
-                        pposPrinter.sta = state;
-                        ls.Add(pposPrinter);
+                        PosPrinter posPrinter = new PosPrinter();
+                        posPrinter.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+                        posPrinter.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+                        posPrinter.code = pvs[i].code;
+                        posPrinter.sta = state;
+                        ls.Add(posPrinter);
                     }
                     try
                     {
@@ -410,8 +408,8 @@ namespace APP31
                 label2.Size = new Size(labelWidth, labelHeight / 2);
                 label2.Text = "[" + pvs[i].code + "]" + pvs[i].nameCN;
                 this.gbStatus.Controls.Add(label2);
-                label2.MouseEnter += new EventHandler(label1_MouseEnter);
-                label2.MouseDoubleClick += new MouseEventHandler(label1_MouseDoubleClick);
+                label2.MouseEnter += new EventHandler(printerName_MouseEnter);
+                label2.MouseDoubleClick += new MouseEventHandler(printerName_MouseDoubleClick);
                 printerStates.Add(pvs[i].code, label1);
                 if (i + 1 < maxXCount * yCount)
                 {
@@ -426,7 +424,7 @@ namespace APP31
             }
             LogSystem.threadToFile(Thread.CurrentThread.Name, "打印机状态Label初始化完毕");
         }
-        private void label1_MouseEnter(object sender, EventArgs e)
+        private void printerName_MouseEnter(object sender, EventArgs e)
         {
             string key = ((Control)sender).Text;
             string code = key.Substring(1,3);
@@ -445,7 +443,7 @@ namespace APP31
             this.toolTip1.SetToolTip((Control)sender, temp2);
         }
 
-        private void label1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void printerName_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             string key = ((Control)sender).Text;
             string code = key.Substring(1, 3);
@@ -488,7 +486,7 @@ namespace APP31
         {
             foreach (DataRow dr in dt.Rows)
             {
-                switch ((string)((dr["changed"] ?? "").ToString().Trim()))
+                switch ((dr["changed"] ?? "").ToString().Trim())
                 {
                     case "F":
                         dr["changed"] = "普通分单";
@@ -540,7 +538,7 @@ namespace APP31
             lb.Text = value;
             lb.ForeColor = color;
         }
-        private void TbPrintInterval_TextChanged(object sender, EventArgs e)
+        private void tbUnPrintInterval_Leave(object sender, EventArgs e)
         {
             try
             {
@@ -557,13 +555,13 @@ namespace APP31
                     }
                     MessageBox.Show("未打印刷新时间间隔最大60秒！最小5秒！");
                 }
-                PosPserverDto pposPserver = new PosPserverDto();
-                pposPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-                pposPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
-                pposPserver.code = SysEnviroment.printServerCode;
-                pposPserver.printFreshen = value.ToString();
+                PosPserverDto posPserver = new PosPserverDto();
+                posPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+                posPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+                posPserver.code = SysEnviroment.printServerCode;
+                posPserver.printFreshen = value.ToString();
                 string json = string.Empty;
-                json = JsonConvert.SerializeObject(pposPserver);
+                json = JsonConvert.SerializeObject(posPserver);
                 string url = SysEnviroment.dbconf.dbserver + "/pos/posPrinterServer/updatePosPserver.do";
                 string sResult = "";
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -598,7 +596,7 @@ namespace APP31
                 tbUnPrintInterval.Text = SysEnviroment.pUnPrintInterval.ToString();
             }
         }
-        private void TbStateInterval_TextChanged(object sender, EventArgs e)
+        private void tbStateInterval_Leave(object sender, EventArgs e)
         {
             try
             {
@@ -615,13 +613,13 @@ namespace APP31
                     }
                     MessageBox.Show("打印机状态刷新时间间隔最大60秒！最小5秒！");
                 }
-                PosPserverDto pposPserver = new PosPserverDto();
-                pposPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-                pposPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
-                pposPserver.code = SysEnviroment.printServerCode;
-                pposPserver.staFreshen = value.ToString();
+                PosPserverDto posPserver = new PosPserverDto();
+                posPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+                posPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+                posPserver.code = SysEnviroment.printServerCode;
+                posPserver.staFreshen = value.ToString();
                 string json = string.Empty;
-                json = JsonConvert.SerializeObject(pposPserver);
+                json = JsonConvert.SerializeObject(posPserver);
                 string url = SysEnviroment.dbconf.dbserver + "/pos/posPrinterServer/updatePosPserver.do";
                 string sResult = "";
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -894,13 +892,13 @@ namespace APP31
                         }
                         MessageBox.Show("未打印刷新时间间隔最大60秒！最小5秒！");
                     }
-                    PosPserverDto pposPserver = new PosPserverDto();
-                    pposPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-                    pposPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
-                    pposPserver.code = SysEnviroment.printServerCode;
-                    pposPserver.printFreshen = value.ToString();
+                    PosPserverDto posPserver = new PosPserverDto();
+                    posPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+                    posPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+                    posPserver.code = SysEnviroment.printServerCode;
+                    posPserver.printFreshen = value.ToString();
                     string json = string.Empty;
-                    json = JsonConvert.SerializeObject(pposPserver);
+                    json = JsonConvert.SerializeObject(posPserver);
                     string url = SysEnviroment.dbconf.dbserver + "/pos/posPrinterServer/updatePosPserver.do";
                     string sResult = "";
                     HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -956,13 +954,13 @@ namespace APP31
                         }
                         MessageBox.Show("打印机状态刷新时间间隔最大60秒！最小5秒！");
                     }
-                    PosPserverDto pposPserver = new PosPserverDto();
-                    pposPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-                    pposPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
-                    pposPserver.code = SysEnviroment.printServerCode;
-                    pposPserver.staFreshen = value.ToString();
+                    PosPserverDto posPserver = new PosPserverDto();
+                    posPserver.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+                    posPserver.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+                    posPserver.code = SysEnviroment.printServerCode;
+                    posPserver.staFreshen = value.ToString();
                     string json = string.Empty;
-                    json = JsonConvert.SerializeObject(pposPserver);
+                    json = JsonConvert.SerializeObject(posPserver);
                     string url = SysEnviroment.dbconf.dbserver + "/pos/posPrinterServer/updatePosPserver.do";
                     string sResult = "";
                     HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);

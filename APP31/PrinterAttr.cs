@@ -61,25 +61,25 @@ public class PrinterAttr
 
     public void UpdateAttr()
     {
-        PosPrinterType pospinter = new PosPrinterType();
-        pospinter.code = this.code;
-        pospinter.object1 = this._object;
-        pospinter.printerCommand = this.PrinterCommand;
-        pospinter.type = this.ptype;
-        pospinter.dishLen = this.DishLen;
-        pospinter.numLen = this.NumLen;
-        pospinter.unitLen = this.UnitLen;
-        pospinter.lineLen = this.LineLen;
-        pospinter.priceLen = this.PriceLen;
-        pospinter.printSpeed = this.PrintSpeed;
-        pospinter.sleep = this.Sleep;
-        pospinter.maxLoopTimes = this.MaxLoopTimes;
-        pospinter.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
-        pospinter.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
+        PosPrinterType posPrinterType = new PosPrinterType();
+        posPrinterType.code = this.code;
+        posPrinterType.object1 = this._object;
+        posPrinterType.printerCommand = this.PrinterCommand;
+        posPrinterType.type = this.ptype;
+        posPrinterType.dishLen = this.DishLen;
+        posPrinterType.numLen = this.NumLen;
+        posPrinterType.unitLen = this.UnitLen;
+        posPrinterType.lineLen = this.LineLen;
+        posPrinterType.priceLen = this.PriceLen;
+        posPrinterType.printSpeed = this.PrintSpeed;
+        posPrinterType.sleep = this.Sleep;
+        posPrinterType.maxLoopTimes = this.MaxLoopTimes;
+        posPrinterType.hotelGroupCode = dbHelper.SysEnviroment.dbconf.hotelGroupCode;
+        posPrinterType.hotelCode = dbHelper.SysEnviroment.dbconf.hotelCode;
 
 
         string result = string.Empty;
-        result = JsonConvert.SerializeObject(pospinter);//把对象转化为json
+        result = JsonConvert.SerializeObject(posPrinterType);//把对象转化为json
 
         string url = dbHelper.SysEnviroment.dbconf.dbserver + "/pos/posPrinterServer/updatePosPrinterType.do";
 

@@ -392,7 +392,7 @@ namespace APP31
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "打印测试";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.PrinterTest_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.PrinterTest_Load);
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.PrinterTest_KeyPress);
             this.panel1.ResumeLayout(false);
             this.groupPanel2.ResumeLayout(false);

@@ -29,7 +29,7 @@ namespace APP31
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void PrinterTest_Load(object sender, EventArgs e)
         {
             LogSystem.threadToFile(Thread.CurrentThread.Name, " ");
             LogSystem.threadToFile(Thread.CurrentThread.Name, "进入[" + this.Text + "]窗口...");
@@ -574,7 +574,7 @@ namespace APP31
 
         private void tb_ip_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar != 8 && !char.IsNumber(e.KeyChar) && e.KeyChar != 46)
+            if (e.KeyChar != (char)Keys.Back && !char.IsNumber(e.KeyChar) && e.KeyChar != '.')
             {
                 e.Handled = true;
             }
@@ -602,7 +602,7 @@ namespace APP31
         {
             // 允许输入backspace, 空格键, 数字
             int keychar = e.KeyChar;
-            if (keychar != 8 && keychar != ' ' && !Char.IsDigit(e.KeyChar))
+            if (keychar != (int)Keys.Back && keychar != ' ' && !Char.IsDigit(e.KeyChar))
             {
                 e.Handled = true;
             }
@@ -615,7 +615,7 @@ namespace APP31
         {
             //ESC
             int keychar = e.KeyChar;
-            if (keychar == 27)
+            if (keychar == (int)Keys.Escape)
             {
                 this.Close();
             }

@@ -56,7 +56,7 @@ namespace APP31
         bool isInit = true;
 
         // 记录配置修改信息，关闭窗口时判断保存
-        string[] updateSql = new string[12];
+        string[] modifiedOptions = new string[12];
 
         //记录厨打单配置格式
         string kitchenDetailForm = string.Empty;
@@ -151,7 +151,7 @@ namespace APP31
         }
 
         //配置修改检测函数
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void option_Changed(object sender, EventArgs e)
         {
             if (isInit) return;
 
@@ -279,7 +279,7 @@ namespace APP31
 					// 传菜打印设置 end
                     default: break;
                 }
-                updateSql[0] = cb.Name;
+                modifiedOptions[0] = cb.Name;
             }
             catch (Exception ex)
             {
@@ -295,7 +295,7 @@ namespace APP31
             {
                 dbHelper.SysEnviroment.kitchenDetailForm = kf.Split('#');
                 dbHelper.SysEnviroment.optionSetting.kitchenDetailForm = kf;
-                kitchenDetailForm = updateSql[1] = kf;
+                kitchenDetailForm = modifiedOptions[1] = kf;
             }
         }
 
@@ -325,7 +325,7 @@ namespace APP31
                 File.WriteAllText(optFile, optjsonSave);
                 MessageBox.Show("保存成功，立即生效！", "提示", 
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
-                updateSql = new string[12];
+                modifiedOptions = new string[12];
                 //关闭窗口
                this.button3_Click(sender, e);
             }
@@ -347,7 +347,7 @@ namespace APP31
         bool isModified()
         {
             bool mod = false;
-            foreach (string s in updateSql)
+            foreach (string s in modifiedOptions)
             {
                 if (s != null && s.Length > 0) 
                 {
@@ -458,7 +458,7 @@ namespace APP31
             this.checkBox6.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.checkBox6.TabIndex = 93;
             this.checkBox6.Text = "<font color=\"#000000\">启用免丢单解决方案</font>";
-            this.checkBox6.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox6.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // checkBox7
             // 
@@ -474,7 +474,7 @@ namespace APP31
             this.checkBox7.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.checkBox7.TabIndex = 94;
             this.checkBox7.Text = "<font color=\"#000000\">补打</font>";
-            this.checkBox7.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox7.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // checkBox4
             // 
@@ -490,7 +490,7 @@ namespace APP31
             this.checkBox4.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.checkBox4.TabIndex = 97;
             this.checkBox4.Text = "<font color=\"#000000\">清单打印单菜间隔一行</font>";
-            this.checkBox4.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox4.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // checkBox2
             // 
@@ -506,7 +506,7 @@ namespace APP31
             this.checkBox2.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.checkBox2.TabIndex = 99;
             this.checkBox2.Text = "<font color=\"#000000\">使用钱箱指令</font>";
-            this.checkBox2.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox2.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // labelX2
             // 
@@ -571,7 +571,7 @@ namespace APP31
             this.textBox8.Size = new System.Drawing.Size(63, 26);
             this.textBox8.TabIndex = 92;
             this.textBox8.Value = 7;
-            this.textBox8.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.textBox8.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // textBox1
             // 
@@ -588,7 +588,7 @@ namespace APP31
             this.textBox1.Size = new System.Drawing.Size(63, 26);
             this.textBox1.TabIndex = 92;
             this.textBox1.Value = 3;
-            this.textBox1.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.textBox1.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // sideBar1
             // 
@@ -670,7 +670,7 @@ namespace APP31
             this.comboBox1.Name = "comboBox1";
             this.comboBox1.Size = new System.Drawing.Size(155, 25);
             this.comboBox1.TabIndex = 93;
-            this.comboBox1.SelectedIndexChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.comboBox1.SelectedIndexChanged += new System.EventHandler(this.option_Changed);
             // 
             // panelEx1
             // 
@@ -734,7 +734,7 @@ namespace APP31
             this.khzIntegerInput.ShowUpDown = true;
             this.khzIntegerInput.Size = new System.Drawing.Size(63, 26);
             this.khzIntegerInput.TabIndex = 119;
-            this.khzIntegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.khzIntegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // khzLabel
             // 
@@ -760,7 +760,7 @@ namespace APP31
             this.kfoIntegerInput.ShowUpDown = true;
             this.kfoIntegerInput.Size = new System.Drawing.Size(63, 26);
             this.kfoIntegerInput.TabIndex = 117;
-            this.kfoIntegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.kfoIntegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // kfoLabel
             // 
@@ -786,7 +786,7 @@ namespace APP31
             this.kintegerInput.ShowUpDown = true;
             this.kintegerInput.Size = new System.Drawing.Size(63, 26);
             this.kintegerInput.TabIndex = 115;
-            this.kintegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.kintegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // klabel
             // 
@@ -812,7 +812,7 @@ namespace APP31
             this.cmsgIntegerInput.ShowUpDown = true;
             this.cmsgIntegerInput.Size = new System.Drawing.Size(63, 26);
             this.cmsgIntegerInput.TabIndex = 113;
-            this.cmsgIntegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.cmsgIntegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // cmsgLabel
             // 
@@ -838,7 +838,7 @@ namespace APP31
             this.fintegerInput.ShowUpDown = true;
             this.fintegerInput.Size = new System.Drawing.Size(63, 26);
             this.fintegerInput.TabIndex = 111;
-            this.fintegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.fintegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // flabel
             // 
@@ -874,7 +874,7 @@ namespace APP31
             this.loutIntegerInput.ShowUpDown = true;
             this.loutIntegerInput.Size = new System.Drawing.Size(63, 26);
             this.loutIntegerInput.TabIndex = 108;
-            this.loutIntegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.loutIntegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // checkBox8
             // 
@@ -890,7 +890,7 @@ namespace APP31
             this.checkBox8.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.checkBox8.TabIndex = 107;
             this.checkBox8.Text = "<font color=\"#000000\">使用外接蜂鸣器</font>";
-            this.checkBox8.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkBox8.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // cbCutOver
             // 
@@ -906,7 +906,7 @@ namespace APP31
             this.cbCutOver.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.cbCutOver.TabIndex = 106;
             this.cbCutOver.Text = "<font color=\"#000000\">截断超长文字</font>";
-            this.cbCutOver.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.cbCutOver.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // cbPrtEnName
             // 
@@ -922,7 +922,7 @@ namespace APP31
             this.cbPrtEnName.Style = DevComponents.DotNetBar.eDotNetBarStyle.VS2005;
             this.cbPrtEnName.TabIndex = 105;
             this.cbPrtEnName.Text = "<font color=\"#000000\">打印英文菜名</font>";
-            this.cbPrtEnName.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.cbPrtEnName.CheckedChanged += new System.EventHandler(this.option_Changed);
             // 
             // panelEx2
             // 
@@ -1004,7 +1004,7 @@ namespace APP31
             this.hdIntegerInput.ShowUpDown = true;
             this.hdIntegerInput.Size = new System.Drawing.Size(63, 26);
             this.hdIntegerInput.TabIndex = 121;
-            this.hdIntegerInput.ValueChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.hdIntegerInput.ValueChanged += new System.EventHandler(this.option_Changed);
             // 
             // SysoptionConfig
             // 

@@ -331,10 +331,10 @@ namespace APP31
                                         string tail3 = (detailed.Rows[j]["tail3"] ?? "").ToString().Trim();
 
 
-                                        string typeq1 = (detailed.Rows[j]["type"] ?? "").ToString().Trim();
+                                        string type = (detailed.Rows[j]["type"] ?? "").ToString().Trim();
                                         string foliono = (detailed.Rows[j]["foliono"] ?? "0").ToString().Trim();
                                         dishes[0] = new Dishes(id, int.Parse(p_number1), printid, dishName, number, unit, price, cook, dishName_en);
-                                        if (typeq1.Equals("2"))
+                                        if (type.Equals("2"))
                                         {
                                             isStrongOrder = true;
                                         }
@@ -406,9 +406,9 @@ namespace APP31
                                     string tail1 = (detailed.Rows[0]["tail1"] ?? "").ToString().Trim();
                                     string tail2 = (detailed.Rows[0]["tail2"] ?? "").ToString().Trim();
                                     string tail3 = (detailed.Rows[0]["tail3"] ?? "").ToString().Trim();
-                                    string typeq1 = (detailed.Rows[0]["type"] ?? "").ToString().Trim();
+                                    string type = (detailed.Rows[0]["type"] ?? "").ToString().Trim();
                                     String foliono = (detailed.Rows[0]["foliono"] ?? "").ToString().Trim();
-                                    if (typeq1.Equals("2"))
+                                    if (type.Equals("2"))
                                     {
                                         isStrongOrder = true;
                                     }
