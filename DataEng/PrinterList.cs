@@ -230,7 +230,7 @@ namespace DataEng
             double sum_p = 0.0;
             double sum_n = 0.0;
 
-            string spNorder = "";
+            string separator = "";
             //菜品数量长度
             int numLen = int.Parse(printerVir.printer.printerAttr["NumLen"].ToString());
             //菜品单位长度
@@ -239,15 +239,15 @@ namespace DataEng
             int priceLen = int.Parse(printerVir.printer.printerAttr["PriceLen"].ToString());
             //菜品名称长度
             int dishLen = int.Parse(printerVir.printer.printerAttr["DishLen"].ToString());
-            int Len = int.Parse(printerVir.printer.printerAttr["LineLen"].ToString());
-            for (int x = 0; x < Len; x++)
+            int lineLen = int.Parse(printerVir.printer.printerAttr["LineLen"].ToString());
+            for (int x = 0; x < lineLen; x++)
             {
-                spNorder = spNorder + "-";
+                separator = separator + "-";
             }
             SendCMD(printerVir.printer.printerCMD["FontsColor"].ToString() + " 0");
             SendCMD(printerVir.printer.printerCMD["Chinese"].ToString() + " 0");
             SendCMD(printerVir.printer.printerCMD["Letter"].ToString() + " 0");
-            SendMSG(spNorder);
+            SendMSG(separator);
             SendCMD(printerVir.printer.printerCMD["NewLine"].ToString());
             for (int i = 0; i < dishes.Length; i++)
             {
@@ -283,7 +283,7 @@ namespace DataEng
 
                     if (SysEnviroment.isPrintEnName)
                     {
-                        itemStringEn = dishStrFmt(this.dishes[i].dishNameEn, Len);
+                        itemStringEn = dishStrFmt(this.dishes[i].dishNameEn, lineLen);
                         if (!itemStringEn.Trim().Equals(""))
                         {
                             printLine("dishes", itemStringEn.Trim());
@@ -342,10 +342,10 @@ namespace DataEng
             SendCMD(printerVir.printer.printerCMD["FontsColor"].ToString() + " 0");
             SendCMD(printerVir.printer.printerCMD["Chinese"].ToString() + " 0");
             SendCMD(printerVir.printer.printerCMD["Letter"].ToString() + " 0");
-            SendMSG(spNorder);
+            SendMSG(separator);
             SendCMD(printerVir.printer.printerCMD["NewLine"].ToString());
             if ((this.formType == FormType.FDish || this.formType == FormType.CMsg) && printerVir.set0)
-                printLine("tail03", dishStrFmt("数量：" + sum_n + " 份", (Len) / 2) + dishStrFmt("总价：" + sum_p + " 元", (Len) / 2).Trim());
+                printLine("tail03", dishStrFmt("数量：" + sum_n + " 份", lineLen / 2) + dishStrFmt("总价：" + sum_p + " 元", lineLen / 2).Trim());
         }
 
         private void printTail()
@@ -385,8 +385,7 @@ namespace DataEng
         /// <returns>string类型</returns> 
         public string PaddingString(string txt, int length, Align align, char paddingchar, bool cut)
         {
-            byte[] s = null;
-            s = System.Text.Encoding.Default.GetBytes(txt);
+            byte[] s = System.Text.Encoding.Default.GetBytes(txt);
             if (!cut && length < s.Length) length = s.Length;
             byte[] b = new byte[length];
             InitByte(ref b);
@@ -426,14 +425,13 @@ namespace DataEng
         {
             for (int x = 0; x < b.Length; x++)
             {
-                b[x] = ((int)' ');
+                b[x] = (byte)' ';
             }
         }
 
         private int strLen(string str)
         {
             double len = 0;
-            int rlent = 0;
             System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[一-龥]$");
             char[] text = str.ToCharArray();
             System.Text.RegularExpressions.Regex reg_char = new System.Text.RegularExpressions.Regex(@"[，：。”“？、！‘’（）《》【】；]");
@@ -452,8 +450,7 @@ namespace DataEng
                     len++;
                 }
             }
-            rlent = (int)len;
-            return rlent;
+            return (int)len;
         }
 
         private void printLine(string key, string value)
@@ -463,18 +460,18 @@ namespace DataEng
             {
                 string format = ((string)htFormat[key]).Trim();
                 if (format.Length != 4) format = "0000";
-                string horizontal = format.Substring(0, 1);
+                string width = format.Substring(0, 1);
                 string height = format.Substring(1, 1);
-                string width = format.Substring(2, 1);
+                string align = format.Substring(2, 1);
                 string color = format.Substring(3, 1);
-                int hor = int.Parse(horizontal) * 4;
-                int widthFont = int.Parse(height) * 8;
-                int widthLetter = int.Parse(horizontal) * 32;
-                int heiFont = int.Parse(height) * 16;
+                int widthChinese = int.Parse(width) * 4;
+                int heightChinese = int.Parse(height) * 8;
+                int widthLetter = int.Parse(width) * 32;
+                int heightLetter = int.Parse(height) * 16;
 
-                this.SendCMD(printerVir.printer.printerCMD["Horizontal"].ToString() + " " + width);
-                this.SendCMD(printerVir.printer.printerCMD["Chinese"].ToString() + " " + (hor + widthFont));
-                this.SendCMD(printerVir.printer.printerCMD["Letter"].ToString() + " " + (widthLetter + heiFont));
+                this.SendCMD(printerVir.printer.printerCMD["Horizontal"].ToString() + " " + align);
+                this.SendCMD(printerVir.printer.printerCMD["Chinese"].ToString() + " " + (widthChinese + heightChinese));
+                this.SendCMD(printerVir.printer.printerCMD["Letter"].ToString() + " " + (widthLetter + heightLetter));
                 this.SendCMD(printerVir.printer.printerCMD["FontsColor"].ToString() + " " + color);
                 this.SendMSG(value);
             }
