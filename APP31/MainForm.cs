@@ -73,7 +73,7 @@ namespace APP31
             this.toolTip1.AutoPopDelay = 10000; //设置为10秒
             toolTip.SetToolTip(tbStateInterval, "打印机的状态刷新时间，也是打印线程暂停时间");
             //厨打开机自动启动功能
-            if (SysEnviroment.isAutoStart && !dbHelper.Common.IsRegeditExit("APP31"))
+            if (SysEnviroment.isAutoStart && !dbHelper.Common.IsRegeditExist("APP31"))
             {
                 try
                 {
@@ -86,7 +86,7 @@ namespace APP31
                     MessageBox.Show("加入启动项失败！\r\n" + ex.ToString(), "错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
-            if (!SysEnviroment.isAutoStart && dbHelper.Common.IsRegeditExit("APP31"))
+            if (!SysEnviroment.isAutoStart && dbHelper.Common.IsRegeditExist("APP31"))
             {
                 try
                 {

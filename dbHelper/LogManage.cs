@@ -532,7 +532,7 @@ namespace dbHelper
             long t1 = DateTime.Now.Ticks;
             //备份日志文件
             string destDir;
-            string destDir1;
+            string destFile;
 
             //获得日志文件目录
             string sourceDir = SysEnviroment.currentDirectory + SysEnviroment.logDir;
@@ -551,37 +551,37 @@ namespace dbHelper
                     {
                         //收集日志
                         destDir = dir.Replace(SysEnviroment.logDir, SysEnviroment.logPrintDir);
-                        destDir1 = file.Replace(SysEnviroment.logDir, SysEnviroment.logPrintDir);
-                        string destDir2 = dir.Replace(SysEnviroment.logDir, SysEnviroment.logPrintExceptionDir);
-                        string destDir3 = file.Replace(SysEnviroment.logDir, SysEnviroment.logPrintExceptionDir);
+                        destFile = file.Replace(SysEnviroment.logDir, SysEnviroment.logPrintDir);
+                        string destExceptionDir = dir.Replace(SysEnviroment.logDir, SysEnviroment.logPrintExceptionDir);
+                        string destExceptionFile = file.Replace(SysEnviroment.logDir, SysEnviroment.logPrintExceptionDir);
 
                         if (!Directory.Exists(destDir)) Directory.CreateDirectory(destDir);
-                        if (!Directory.Exists(destDir2)) Directory.CreateDirectory(destDir2);
+                        if (!Directory.Exists(destExceptionDir)) Directory.CreateDirectory(destExceptionDir);
 
                         try
                         {
-                            if (File.Exists(destDir1) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
-                                File.Delete(destDir1);
+                            if (File.Exists(destFile) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
+                                File.Delete(destFile);
 
-                            if (File.Exists(destDir3) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
-                                File.Delete(destDir3);
+                            if (File.Exists(destExceptionFile) && DateTime.Now.Year == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Year && DateTime.Now.Month == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Month && DateTime.Now.Day == DateTime.ParseExact(new FileInfo(file).Name.Replace(new FileInfo(file).Extension, ""), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture).Day)
+                                File.Delete(destExceptionFile);
                         }
                         catch
                         {
                         }
 
                         //没有备份的收集全部打印日志
-                        if (!File.Exists(destDir1))
+                        if (!File.Exists(destFile))
                         {
                             LogSystem.threadToFile(System.Threading.Thread.CurrentThread.Name, "Collect All->" + file);
-                            getPrintLog(file, destDir1);
+                            getPrintLog(file, destFile);
                         }
 
                         //没有备份的收集异常打印日志
-                        if (!File.Exists(destDir3))
+                        if (!File.Exists(destExceptionFile))
                         {
                             LogSystem.threadToFile(System.Threading.Thread.CurrentThread.Name, "Collect Exception->" + file);
-                            getPrintExceptionLog(file, destDir3);
+                            getPrintExceptionLog(file, destExceptionFile);
                         }
 
                     }

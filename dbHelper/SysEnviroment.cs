@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using dbHelper;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 namespace dbHelper
@@ -96,7 +95,7 @@ namespace dbHelper
 
         public static void setCurrentDirectory()
         {
-            if (Common.IsRegeditExit("APP31"))
+            if (Common.IsRegeditExist("APP31"))
             {
                 string tmp = Common.GetRegistData("APP31");
                 if (tmp != null && tmp.Contains(@"\APP31.exe") && File.Exists(tmp))

@@ -148,17 +148,17 @@ namespace dbHelper
         public static void styleConfig()
         {
             if (!Directory.Exists(SysEnviroment.currentDirectory + "\\Style")) Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\Style");
-            formersXML("F.json");
-            formersXML("H.json");
-            formersXML("C.json");
-            formersXML("1.json");
-            formersXML("2.json");
-            formersXML("3.json");
-            formersXML("4.json");
-            formersXML("5.json");
-            formersXML("9.json");
+            styleJSON("F.json");
+            styleJSON("H.json");
+            styleJSON("C.json");
+            styleJSON("1.json");
+            styleJSON("2.json");
+            styleJSON("3.json");
+            styleJSON("4.json");
+            styleJSON("5.json");
+            styleJSON("9.json");
         }
-        private static void formersXML(string fileName)
+        private static void styleJSON(string fileName)
         {
             string str = string.Empty;
             try

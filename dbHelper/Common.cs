@@ -26,20 +26,20 @@ namespace dbHelper
         /// </summary>
         /// <param name="name">对应打印机名</param>
         /// <returns></returns>
-        public static bool IsRegeditExit(string name)
+        public static bool IsRegeditExist(string name)
         {
             //当前登录用户启动
-            bool exit = false;
+            bool exist = false;
             string[] str = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run").GetValueNames();
             foreach (string s in str)
             {
                 if (s == name)
                 {
-                    exit = true;
-                    return exit;
+                    exist = true;
+                    return exist;
                 }
             }
-            return exit;
+            return exist;
         }
 
         /// <summary>
@@ -322,7 +322,6 @@ namespace dbHelper
         public static int strLen(string str)
         {
             double len = 0;
-            int len1 = 0;
             Regex reg = new Regex(@"^[\u4e00-\u9fa5]$");
             char[] check = str.ToCharArray();
             //特殊标点符号
@@ -334,8 +333,7 @@ namespace dbHelper
                 else
                     len += 1;
             }
-            len1 = (int)len;
-            return len1;
+            return (int)len;
         }
 
         /// <summary>
@@ -354,26 +352,26 @@ namespace dbHelper
             String rtn = "用时：";
             if (h)
             {
-                rtn += tt / (10000L * 1000 * 3600) + "h";
-                tt = tt % (10000L * 1000 * 3600);
+                rtn += tt / TimeSpan.TicksPerHour + "h";
+                tt = tt % TimeSpan.TicksPerHour;
             }
 
             if (m)
             {
-                rtn += tt / (10000L * 1000 * 60) + "m";
-                tt = tt % (10000L * 1000 * 60);
+                rtn += tt / TimeSpan.TicksPerMinute + "m";
+                tt = tt % TimeSpan.TicksPerMinute;
             }
 
             if (s)
             {
-                rtn += tt / (10000L * 1000) + "s";
-                tt = tt % (10000L * 1000);
+                rtn += tt / TimeSpan.TicksPerSecond + "s";
+                tt = tt % TimeSpan.TicksPerSecond;
             }
 
             if (ms)
             {
-                rtn += tt / (10000) + "ms";
-                tt = tt % (10000);
+                rtn += tt / TimeSpan.TicksPerMillisecond + "ms";
+                tt = tt % TimeSpan.TicksPerMillisecond;
             }
 
             rtn += tt + "ws";
@@ -450,20 +448,20 @@ namespace dbHelper
                 foreach (JObject temp in jarrayObj)
                 {
                     dr = queryTable.NewRow();
-                    dr["TypeID"] = ((JObject)temp)["typeId"].ToString();
-                    dr["Type"] = ((JObject)temp)["type"].ToString();
-                    dr["DishLen"] = ((JObject)temp)["dishlen"].ToString();
-                    dr["NumLen"] = ((JObject)temp)["numlen"].ToString();
-                    dr["UnitLen"] = ((JObject)temp)["unitlen"].ToString();
-                    dr["PriceLen"] = ((JObject)temp)["pricelen"].ToString();
-                    dr["LineLen"] = ((JObject)temp)["lienlen"].ToString();
-                    dr["Sleep"] = ((JObject)temp)["sleep"].ToString();
-                    dr["PrintSpeed"] = ((JObject)temp)["printspeed"].ToString();
-                    dr["PrintPort"] = ((JObject)temp)["printport"].ToString();
-                    dr["Object"] = ((JObject)temp)["object"].ToString();
-                    dr["MaxLoopTimes"] = ((JObject)temp)["maxlooptimes"].ToString();
-                    dr["PrinterCMD"] = ((JObject)temp)["printercmd"].ToString();
-                    dr["PrinterType"] = ((JObject)temp)["code"].ToString();
+                    dr["TypeID"] = temp["typeId"].ToString();
+                    dr["Type"] = temp["type"].ToString();
+                    dr["DishLen"] = temp["dishlen"].ToString();
+                    dr["NumLen"] = temp["numlen"].ToString();
+                    dr["UnitLen"] = temp["unitlen"].ToString();
+                    dr["PriceLen"] = temp["pricelen"].ToString();
+                    dr["LineLen"] = temp["lienlen"].ToString();
+                    dr["Sleep"] = temp["sleep"].ToString();
+                    dr["PrintSpeed"] = temp["printspeed"].ToString();
+                    dr["PrintPort"] = temp["printport"].ToString();
+                    dr["Object"] = temp["object"].ToString();
+                    dr["MaxLoopTimes"] = temp["maxlooptimes"].ToString();
+                    dr["PrinterCMD"] = temp["printercmd"].ToString();
+                    dr["PrinterType"] = temp["code"].ToString();
                     queryTable.Rows.Add(dr);
                 }
             }

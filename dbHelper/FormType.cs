@@ -1,5 +1,3 @@
-using dbHelper;
-
 namespace dbHelper
 {
     public enum FormType
