@@ -2,7 +2,7 @@
 # Starts APP31 with what it needs from stubs/: the POS back-end stand-in (127.0.0.1:80), one ESC/POS
 # printer stand-in per printer of the data file (serial printers through a socat pty COMn in the working
 # folder), Beiyang's driver and the serial ports' modem lines (libBYNetPortAPI.so, libSerialPty.so,
-# built with the program), MariaDB as the POS database of 厨打分析 (004_PrintAnalyze/pos-db.sh, on
+# built with the program), MariaDB as the POS database of 厨打分析 (PrintAnalyze/pos-db.sh, on
 # conf.json's dbserverport), and Xvfb when there is no display.
 #   bash start.sh [data file]      (default stubs/PosBackend/sample-data.json)
 # Everything the program writes lands in run/ (its working folder is run/APP31).
@@ -20,7 +20,7 @@ export MONO_REGISTRY_PATH=$run/registry
 mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/windows/currentversion/run"
 pids=()
 trap 'kill ${pids[@]} $(cat "$run/mariadb/mariadbd.pid" 2>/dev/null) 2>/dev/null || true' EXIT
-bash "$top/004_PrintAnalyze/pos-db.sh" "$run/mariadb" "$(python3 -c 'import json,sys; print(json.load(open(sys.argv[1]))["dbserverport"])' "$run/APP31\\conf.json")"
+bash "$top/PrintAnalyze/pos-db.sh" "$run/mariadb" "$(python3 -c 'import json,sys; print(json.load(open(sys.argv[1]))["dbserverport"])' "$run/APP31\\conf.json")"
 mono "$top/stubs/PosBackend/bin/Debug/net48/PosBackend.exe" "$data" & pids+=($!)
 python3 - "$data" > "$run/printers.txt" <<'PY'
 import json, sys

@@ -14,7 +14,7 @@ namespace APP31.Tests
 
         public PosDatabase()
         {
-            using (Process p = Process.Start("bash", "\"" + Path.Combine(World.Repo, "004_PrintAnalyze/pos-db.sh") + "\" \"" + Dir + "\" " + Port))
+            using (Process p = Process.Start("bash", "\"" + Path.Combine(World.Repo, "PrintAnalyze/pos-db.sh") + "\" \"" + Dir + "\" " + Port))
                 p.WaitForExit();
         }
 

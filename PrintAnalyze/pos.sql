@@ -1,5 +1,5 @@
 -- POS database of the kitchen print analysis (厨打分析): the tables and columns its queries name,
--- with sample rows of today. Loaded by 004_PrintAnalyze/pos-db.sh.
+-- with sample rows of today. Loaded by PrintAnalyze/pos-db.sh.
 CREATE DATABASE IF NOT EXISTS pos DEFAULT CHARACTER SET utf8mb4;
 CREATE USER IF NOT EXISTS 'app31'@'127.0.0.1' IDENTIFIED BY 'app31';
 CREATE USER IF NOT EXISTS 'app31'@'localhost' IDENTIFIED BY 'app31';

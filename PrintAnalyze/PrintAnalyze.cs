@@ -345,26 +345,26 @@ namespace PrintAnalyze
         {
             dgvx.DataSource = dt;
 
-            string firsts = "";
+            string changed = "";
             if (!(dgvx == dataGridViewX8))
             {
                 for (int i = 0; i < dgvx.Rows.Count; i++)
                 {
-                    firsts = ((dgvx.Rows[i].Cells[8].Value) ?? "").ToString().Trim();
+                    changed = ((dgvx.Rows[i].Cells[8].Value) ?? "").ToString().Trim();
 
-                    if (firsts == "T")
+                    if (changed == "T")
                     {
                         dgvx.Rows[i].Cells[8].Value = "打印完成";
                     }
-                    else if (firsts == "Z")
+                    else if (changed == "Z")
                     {
                         dgvx.Rows[i].Cells[8].Value = "正在打印";
                     }
-                    else if ("FBGKHR".IndexOf(firsts) > -1) //筛选现在没有被打印接口处理的菜项出来
+                    else if ("FBGKHR".IndexOf(changed) > -1) //筛选现在没有被打印接口处理的菜项出来
                     {
                         dgvx.Rows[i].Cells[8].Value = "未打印";
                     }
-                    else if ("123".IndexOf(firsts) > -1)
+                    else if ("123".IndexOf(changed) > -1)
                     {
                         dgvx.Rows[i].Cells[8].Value = "本地打印";
                     }

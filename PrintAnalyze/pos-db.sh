@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts MariaDB as the POS database of the kitchen print analysis and loads pos.sql.
-#   bash 004_PrintAnalyze/pos-db.sh <data folder> <port>     (stop: kill $(cat <data folder>/mariadbd.pid))
+#   bash PrintAnalyze/pos-db.sh <data folder> <port>     (stop: kill $(cat <data folder>/mariadbd.pid))
 # PrintAnalyze reads the server's @@version as "x/11.0.3/y": the version string is set so.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)

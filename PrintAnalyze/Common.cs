@@ -16,7 +16,7 @@ namespace PrintAnalyze
 
         public static void setCurrentDirectory()
         {
-            if (IsRegeditExit("APP31"))
+            if (IsRegeditExist("APP31"))
             {
                 string formpath = GetRegistData("APP31");
                 if (formpath != null && formpath.Contains("\\APP31.exe") && System.IO.File.Exists(formpath))
@@ -31,29 +31,27 @@ namespace PrintAnalyze
             RegistryKey hkml = Registry.LocalMachine;
             RegistryKey software = hkml.OpenSubKey("SOFTWARE");
             RegistryKey aimdir = software.OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run");
-            string registData;
-            registData = aimdir.GetValue(name).ToString();
+            string registData = aimdir.GetValue(name).ToString();
             return registData;
         }
 
-        private static bool IsRegeditExit(string name)
+        private static bool IsRegeditExist(string name)
         {
-            bool _exit = false;
+            bool exist = false;
             RegistryKey hkml = Registry.LocalMachine;
             RegistryKey software = hkml.OpenSubKey("SOFTWARE");
             RegistryKey aimdir = software.OpenSubKey("Microsoft").OpenSubKey("Windows").OpenSubKey("CurrentVersion").OpenSubKey("Run");
-            string[] subkeyNames;
-            subkeyNames = aimdir.GetValueNames();
+            string[] subkeyNames = aimdir.GetValueNames();
 
             foreach (string keyName in subkeyNames)
             {
                 if (keyName == name)
                 {
-                    _exit = true;
-                    return _exit;
+                    exist = true;
+                    return exist;
                 }
             }
-            return _exit;
+            return exist;
         }
 
         public static string[] splitStr(string sourceStr, string splitStr)
@@ -113,23 +111,23 @@ namespace PrintAnalyze
                     bool hasReady = false;
                     bool find = false;
 
-                    string ts = file.ReadLine();
+                    string line = file.ReadLine();
                     string preString = "进入打印循环";
                     string endString = "退出打印循环";
 
-                    while (ts != null)
+                    while (line != null)
                     {
-                        ts = ts.Trim();
-                        if (ts.IndexOf(preString) > -1)
+                        line = line.Trim();
+                        if (line.IndexOf(preString) > -1)
                             hasReady = true;
 
-                        if (ts.Contains("accnt=" + menu) && ts.Contains("changed=" + printType) && ts.Contains(dishName))
+                        if (line.Contains("accnt=" + menu) && line.Contains("changed=" + printType) && line.Contains(dishName))
                             find = true;
 
                         if (hasReady)
-                            tempLines.Add(ts);
+                            tempLines.Add(line);
 
-                        if (ts.IndexOf(endString) > -1 || ts.Trim().Length <= 14)
+                        if (line.IndexOf(endString) > -1 || line.Trim().Length <= 14)
                         {
                             if (find)
                             {
@@ -142,7 +140,7 @@ namespace PrintAnalyze
                             find = false;
                         }
 
-                        ts = file.ReadLine();
+                        line = file.ReadLine();
                     }
 
                 }
