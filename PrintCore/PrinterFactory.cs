@@ -20,14 +20,14 @@ namespace PrintCore
                 pd = (PrinterDefault)printers[IP];
             else
             {
-                pd = getPrinterTest(code, IP, PrinterTypeCode, PrintMode, comm);
+                pd = createPrinter(code, IP, PrinterTypeCode, PrintMode, comm);
                 printers.Add(IP, pd);
             }
             return pd;
 
         }
 
-        public static PrinterDefault getPrinterTest(string code, string IP, string PrinterTypeCode, string PrintMode, string comm)
+        public static PrinterDefault createPrinter(string code, string IP, string PrinterTypeCode, string PrintMode, string comm)
         {
 
             ConnectType connectType = null;

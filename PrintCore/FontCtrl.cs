@@ -29,7 +29,7 @@ namespace PrintCore
                 byte[] a = new byte[str.Length * size];
                 bytes[i] = a;
             }
-            foreach (char texte in str)
+            foreach (char ch in str)
             {
                 //创建文本格式            
                 StringFormat sf = new StringFormat();
@@ -41,7 +41,7 @@ namespace PrintCore
                 //创建8倍的位图            
                 Bitmap bit = new Bitmap(size * 8, size * 8);
                 Graphics g = Graphics.FromImage(bit);
-                using (Font font = new Font("宋体", size * 6)) g.DrawString(texte.ToString(), font, Brushes.Black, new Rectangle(0, 0, size * 8, size * 8), sf);
+                using (Font font = new Font("宋体", size * 6)) g.DrawString(ch.ToString(), font, Brushes.Black, new Rectangle(0, 0, size * 8, size * 8), sf);
                 for (int i = 0; i < bit.Height; i++)
                 {
                     int k = 0;

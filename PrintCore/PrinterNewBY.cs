@@ -6,7 +6,7 @@ using dbHelper;
 namespace PrintCore
 {
     /// <summary>
-    /// 新打印机-以太网
+    /// 新北洋打印机-以太网
     /// </summary>
     public class PrinterNewBY : PrinterDefault
     {
@@ -431,11 +431,11 @@ namespace PrintCore
             bool PrinterAbnormal;
             int Forbidden;
 
-            DateTime _now = DateTime.Now;
-            DateTime _timeout = _now.AddMilliseconds(timeout);
+            DateTime now = DateTime.Now;
+            DateTime deadline = now.AddMilliseconds(timeout);
             LogSystem.threadToFile(Thread.CurrentThread.Name, "超时时间：" + timeout);
 
-            while (_now < _timeout)
+            while (now < deadline)
             {
                 orderCount++;
                 
@@ -452,7 +452,7 @@ namespace PrintCore
 
                 if (received <= 0)
                 {//说明没有取到状态
-                    _now = DateTime.Now;
+                    now = DateTime.Now;
                     continue;
                 }
 
@@ -542,9 +542,9 @@ namespace PrintCore
                     }
                 }
 
-                _now = DateTime.Now;
+                now = DateTime.Now;
             }
-            if (_now >= _timeout)
+            if (now >= deadline)
             {
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "[1]NO." + orderCount + "；超时错误！");
                 printerVir.labelState = "请重启打印机";
@@ -597,11 +597,11 @@ namespace PrintCore
 
             try
             {
-                byte[] _code = getPrtStateBytes();
-                pchBuffer[0] = _code[0];
-                pchBuffer[1] = _code[1];
-                pchBuffer[2] = _code[2];
-                pchBuffer[3] = _code[3];
+                byte[] states = getPrtStateBytes();
+                pchBuffer[0] = states[0];
+                pchBuffer[1] = states[1];
+                pchBuffer[2] = states[2];
+                pchBuffer[3] = states[3];
             }
             catch
             {

@@ -167,11 +167,11 @@ namespace PrintCore
         {
             try
             {
-                Socket listener = asyncresult.AsyncState as Socket;
+                Socket tempSocket = asyncresult.AsyncState as Socket;
 
-                if (listener is Socket)
+                if (tempSocket != null)
                 {
-                    listener.EndConnect(asyncresult);
+                    tempSocket.EndConnect(asyncresult);
                 }
 
                 timeoutEventState.Set();

@@ -179,8 +179,7 @@ namespace PrintCore
             if (result < 0)
             {
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "连续" + SysEnviroment.maxErrCount + "次出现状态异常");
-                byte[] error = new byte[4];
-                return error;
+                return new byte[4];
             }
             Common.checkBytes(prtStateBytes, SysEnviroment.defaultStateStr);
             return prtStateBytes;
@@ -212,9 +211,7 @@ namespace PrintCore
         }
         internal override int revFrmPrt(byte[] recv)
         {
-            int count = 0;
-            count = printSocket.Receive(recv, recv.Length, SocketFlags.None);
-            return count;
+            return printSocket.Receive(recv, recv.Length, SocketFlags.None);
         }
         internal override void printerDisconnect()
         {
@@ -331,8 +328,7 @@ namespace PrintCore
             if (result < 0)
             {
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "连续" + SysEnviroment.maxErrCount + "次出现状态异常");
-                byte[] error = new byte[4];
-                return error;
+                return new byte[4];
             }
             Common.checkBytes(prtStateBytes, SysEnviroment.newBYStateStr);
             return prtStateBytes;
@@ -372,13 +368,11 @@ namespace PrintCore
         }
         internal override int revFrmPrt(byte[] recv)
         {
-            int count = 0;
-            count = serialPort.Read(recv, 0, 1);
-            return count;
+            return serialPort.Read(recv, 0, 1);
         }
     }
     /// <summary>
-    /// 基于贝源WIN32API接口的Socket连接方式
+    /// 基于北洋WIN32API接口的Socket连接方式
     /// </summary>
     public class BYApiCrtSockConnectType : ConnectType
     {
@@ -465,8 +459,7 @@ namespace PrintCore
             if (result < 0)
             {
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "连续" + SysEnviroment.maxErrCount + "次出现状态异常");
-                byte[] error = new byte[4];
-                return error;
+                return new byte[4];
             }
             Common.checkBytes(tempBytes, SysEnviroment.newBYStateStr);    //此处没有检测到问题，以已感觉好像不影响速度
             return tempBytes;
@@ -500,7 +493,7 @@ namespace PrintCore
         }
     }
     /// <summary>
-    /// 基于贝源WIN32API接口的打开端口方式
+    /// 基于北洋WIN32API接口的打开端口方式
     /// </summary>
     public class BYApiReadPortConnectType : ConnectType
     {
@@ -532,7 +525,7 @@ namespace PrintCore
             try
             {
                 if (printSocket == 0)
-                    printSocket = UnmanagedAPI.OpenPort(printerIP.ToString(), printPort, connTimeout);
+                    printSocket = UnmanagedAPI.OpenPort(printerIP, printPort, connTimeout);
                 if (printSocket == -1)
                 {
                     connected = false;
@@ -587,8 +580,7 @@ namespace PrintCore
             if (result < 0)
             {
                 LogSystem.threadToFile(Thread.CurrentThread.Name, "连续" + SysEnviroment.maxErrCount + "次出现状态异常");
-                byte[] error = new byte[4];
-                return error;
+                return new byte[4];
             }
             Common.checkBytes(tempBytes, SysEnviroment.newBYStateStr);    //此处没有检测到问题，以已感觉好像不影响速度
             return tempBytes;

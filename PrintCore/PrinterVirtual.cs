@@ -3,7 +3,7 @@ using System;
 namespace PrintCore
 {
     /// <summary>
-    /// 虚拟打印机，包含打印机及集货Flow
+    /// 虚拟打印机，包含打印机及统计数据
     /// </summary>
     public class PrinterVirtual
     {
@@ -13,7 +13,7 @@ namespace PrintCore
         public PrinterDefault printer;
 
         /// <summary>
-        /// 虚拟打印机对应的集货Flow对象
+        /// 虚拟打印机对应的统计对象
         /// </summary>
         public Collection collection;
 
@@ -58,22 +58,22 @@ namespace PrintCore
         public string backupCode;
 
         /// <summary>
-        /// 打印机接收到者
+        /// 打印数量、总价
         /// </summary>
         public bool set0;
 
         /// <summary>
-        /// 打印机接收来自者
+        /// 打印单价
         /// </summary>
         public bool set1;
 
         /// <summary>
-        /// 打印机使用
+        /// 打印烧法(备注)
         /// </summary>
         public bool set2;
 
         /// <summary>
-        /// 打印机不包含在集货系统中
+        /// 打印条码
         /// </summary>
         public bool set4;
 
@@ -100,10 +100,10 @@ namespace PrintCore
         /// <param name="IP">打印机IP</param>
         /// <param name="PrinterTypeCode">打印机类型</param>
         /// <param name="backupCode">备机编码</param>
-        /// <param name="set0">接收到</param>
-        /// <param name="set1">接收来自</param>
-        /// <param name="set2">使用</param>
-        /// <param name="set4">不包含在集货系统中</param>
+        /// <param name="set0">打印数量、总价</param>
+        /// <param name="set1">打印单价</param>
+        /// <param name="set2">打印烧法(备注)</param>
+        /// <param name="set4">打印条码</param>
         /// <param name="set6">不包含在虚拟设置中</param>
         /// <param name="PrintMode">打印模式</param>
         /// <param name="comm">连接类型</param>
@@ -129,7 +129,7 @@ namespace PrintCore
             this.comm = comm;
 
             if ("TEST" == code)
-                printer = PrinterFactory.getPrinterTest(code, IP, PrinterTypeCode, PrintMode, comm);
+                printer = PrinterFactory.createPrinter(code, IP, PrinterTypeCode, PrintMode, comm);
             else
                 printer = PrinterFactory.getPrinter(code, IP, PrinterTypeCode, PrintMode, comm);
             collection = new Collection(code, IP, printer.printerAttr["PrinterType"].ToString());

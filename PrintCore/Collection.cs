@@ -43,19 +43,19 @@ namespace PrintCore
 
         private string xmlPath;
         private string xmlName;
-        public Collection(string code_, string IP, string type_)
+        public Collection(string code, string IP, string type)
         {
-            Code = code_;
+            Code = code;
             PrinterIP = IP;
-            PrinterType = type_;
+            PrinterType = type;
             DirectoryInfo dir = Directory.CreateDirectory(SysEnviroment.currentDirectory + "\\Log\\Collection");
-            xmlName = code_ + "[" + PrinterIP.Replace(".", "-") + "].xml";
+            xmlName = code + "[" + PrinterIP.Replace(".", "-") + "].xml";
             xmlPath = dir.FullName + "\\" + xmlName;
             if (!File.Exists(xmlPath))
             {
                 File.AppendAllText(xmlPath,
                             "<?xml version='1.0' encoding='utf-8' ?>\r\n<Collection>\r\n"
-                            + "  <Printer Code='" + Code + "' PrinterType='" + type_ + "' StartTime='" + DateTime.Now + "' AllCycle='' OnLine='' OffLine='' AllTask='' SuccessTask='' FailedTask='' BackUpTask='' />"
+                            + "  <Printer Code='" + Code + "' PrinterType='" + type + "' StartTime='" + DateTime.Now + "' AllCycle='' OnLine='' OffLine='' AllTask='' SuccessTask='' FailedTask='' BackUpTask='' />"
                             + "\r\n</Collection>");
                 //初始化统计数据
                 StartTime = DateTime.Now;
